@@ -23,59 +23,6 @@ namespace CysaZo
 {
 	public partial class MainForm : System.Windows.Forms.Form
 	{
-		//********************************************************
-		//* Formular-Vars
-		//********************************************************
-		bool bIsTfa;
-		
-		int iEinTauben = 0;
-		int iPrintPage = 0;
-		
-		public bool bIsAltesBg = false;
-		
-		private System.Windows.Forms.RichTextBox rtfEinsatz;
-
-		private System.Windows.Forms.ListView lvInfo;
-		private System.Windows.Forms.RichTextBox rtfPrint;
-		
-		private System.Windows.Forms.RichTextBox rtfEinsatzInfo;
-		private System.Windows.Forms.RichTextBox rtfEinsatzInfoPrint;
-		
-		public clsGetAssemblyInfo  _cGAI;
-		
-		//********************************************************
-		//* Indiv. Global-Vars
-		//********************************************************
-		List<clsTauben> taube;
-		List<clsAbschlaege> listAbschlaege;
-		
-		List<clsEinsatz> listEinsatz;
-		List<clsEinsatzTage> listEinsatzTage;
-		public List<clsVerein> listVerein;
-		
-		private ComboBox cboEinTag;
-		
-		public string _PATH2EINUEBER;
-		
-		public string sClubRegvNr;
-		public string sClubRvNr;
-		
-		string sRecvPrintHex;
-		
-		public string sAbschlagZeit;
-		public string sAbschlagDatum;
-		
-		string sPrintAnschlag = "";
-		string sPrintAnschlagSign = "";
-		string sPrintAbschlag = "";
-		string sPrintAbschlagSign = "";
-		
-		string sFlugDatum;
-		string sTagErsteTaube;
-		
-		int iLenTaubenStr = 0;
-
-        public string _sSelClockLang;
 		
 		private string GetFlugMonat(string anTag, string anMonat)
 		{

@@ -843,6 +843,50 @@ namespace CysaZo
 				}
 			}
 		}		
+		void lblModMenu_DoubleClick(object sender, EventArgs e)
+		{
+			// Same toggle as Ctrl+Alt+F4 in MainFormKeyUp.
+			bAlt4 = true;
+			menuStrip1.Visible = !menuStrip1.Visible;
+		}
+
+		void mnuEinsatzUebersicht_Click(object sender, EventArgs e)
+		{
+			LoadEinsatzUebersicht();
+			gbEinsatz.Visible = true;
+		}
+
+		void cboEinTag_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			LoadEinsatzUebersicht();
+		}
+
+		void pbFunkuhrInfo_Click(object sender, EventArgs e)
+		{
+			ShowFunkuhrInfo();
+		}
+
+		void pbFunkuhrInfo_MouseHover(object sender, EventArgs e)
+		{
+			ShowFunkuhrInfo();
+		}
+
+		void pbFunkuhrInfo_MouseLeave(object sender, EventArgs e)
+		{
+			pnlFunkUhrInfo.Visible = false;
+		}
+
+		/// <summary>
+		/// The radio clock's time status and battery as found at the start.
+		/// </summary>
+		void ShowFunkuhrInfo()
+		{
+			lblFuZeitStatus.Text = _cUhr.fuGueltig ? "GÜLTIG" : "UNGÜLTIG";
+			lblFuBatterie.Text = string.IsNullOrEmpty(_cUhr.fuBatterie) ? "-" : _cUhr.fuBatterie;
+			pnlFunkUhrInfo.BringToFront();
+			pnlFunkUhrInfo.Visible = true;
+		}
+
 		void RbMitFUCheckedChanged(object sender, EventArgs e)
 		{
 			if (rbMitFU.Checked) 
@@ -984,6 +1028,28 @@ namespace CysaZo
 			reader.Dispose();
 		}
 		
+		/// <summary>
+		/// Prints stringToPrint (the Einsatz info text) in the font of rtfEinsatzInfoPrint, as many
+		/// lines per page as the margins hold; iPrintPage counts the pages.
+		/// </summary>
+		void DocumentToPrint_PrintPageEinsatzInfo(object sender, System.Drawing.Printing.PrintPageEventArgs e)
+		{
+			Font printFont = this.rtfEinsatzInfoPrint.Font;
+			float lineHeight = printFont.GetHeight(e.Graphics);
+			int linesPerPage = Math.Max(1, (int)(e.MarginBounds.Height / lineHeight));
+			string[] lines = stringToPrint.Replace("\r\n", "\n").Split('\n');
+			SolidBrush myBrush = new SolidBrush(Color.Black);
+			int first = iPrintPage * linesPerPage;
+			for (int i = first; i < lines.Length && i < first + linesPerPage; i++)
+			{
+				float yPos = e.MarginBounds.Top + ((i - first) * lineHeight);
+				e.Graphics.DrawString(lines[i], printFont, myBrush, e.MarginBounds.Left, yPos, new StringFormat());
+			}
+			e.HasMorePages = first + linesPerPage < lines.Length;
+			myBrush.Dispose();
+			iPrintPage++;
+		}
+
 		void SetEinsatzUebersichPrint()
 		{
 			try

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
-using CysaZo.Properties;
 
 namespace CysaZo
 {

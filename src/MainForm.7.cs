@@ -476,10 +476,10 @@ namespace CysaZo
                 #region NEU BY GaldaDex - W-Datei kopieren nach modpath
 
                 // In module mode, the W-file is also copied to the folder given in
-                // aQuaneToArgs[3]. A failed copy only shows a message, and the run continues.
+                // aWinEltavArgs[3]. A failed copy only shows a message, and the run continues.
                 if (_bStartAsModul)
                 {
-                    string wpathtvm = System.IO.Path.Combine(aQuaneToArgs[3], wFile);
+                    string wpathtvm = System.IO.Path.Combine(aWinEltavArgs[3], wFile);
                     try
                     {
                         if (File.Exists(wpathtvm))
@@ -709,7 +709,7 @@ namespace CysaZo
             }
             else
             {
-                _PATH2ORGDATEN = System.IO.Path.Combine(aQuaneToArgs[3], "org");
+                _PATH2ORGDATEN = System.IO.Path.Combine(aWinEltavArgs[3], "org");
             }
             // Example: f "w1234523_678.txt" gives "w1234523_678_org.txt". The last four characters
             // of f are always replaced.

@@ -907,7 +907,7 @@ namespace CysaZo
 				var document = new PdfDocument();
 				// Unicode encoding lets umlauts from the list show in the PDF.
 				var pdfFontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
-				var font = new XFont("Courier New", 9, XFontStyle.Regular, pdfFontOptions);
+				var font = new XFont("Courier New", 9, XFontStyleEx.Regular, pdfFontOptions);
 
 				for (int i = 0; i < sRecvPrintText.Length; i++)
 				{

@@ -234,7 +234,7 @@ namespace CysaZo
                 // Einsatz Liste im PDF erstellen
                 var pdfEinDocument = new PdfDocument();
                 var py6 = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
-                var pfxFont = new XFont("Courier New", 9, XFontStyle.Regular, py6);
+                var pfxFont = new XFont("Courier New", 9, XFontStyleEx.Regular, py6);
 
                 for (int index = 0, loopTo5 = lstdDruckString.Length - 1; index <= loopTo5; index++)
                 {
@@ -270,6 +270,7 @@ namespace CysaZo
         {
             string ret = "-1";
             string sFirstHalfZnr = "";
+            string sReturnZnr = "";
             string sFileName = "";
             string sPathToFile = "";
             var objSha = new ClsChecksum();
@@ -417,7 +418,7 @@ namespace CysaZo
                 {
                     // The strip uses the font name of rtfPrint at 9 points, while the entry list
                     // uses Courier New.
-                    var withBlock1 = new XFont(rtfPrint.Font.Name, 9.0d, XFontStyle.Regular, py3);
+                    var withBlock1 = new XFont(rtfPrint.Font.Name, 9.0d, XFontStyleEx.Regular, py3);
                     for (int index = 0, loopTo2 = lstdDruckString.Length - 1; index <= loopTo2; index++)
                     {
                         var page = pdfDocument.AddPage();
@@ -512,6 +513,7 @@ namespace CysaZo
         {
             string ret = "-1";
             string sFirstHalfZnr = "";
+            string sReturnZnr = "";
             string sFileName = "";
             string sPathToFile = "";
             try
@@ -627,7 +629,7 @@ namespace CysaZo
 
                 var pdfDocument = new PdfDocument();
                 var py5 = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Default);
-                var pfxFont = new XFont(rtfPrint.Font.Name, 9.0d, XFontStyle.Regular, py5);
+                var pfxFont = new XFont(rtfPrint.Font.Name, 9.0d, XFontStyleEx.Regular, py5);
                 for (int index = 0, loopTo2 = lstdDruckString.Length - 1; index <= loopTo2; index++)
                 {
                     var _page = pdfDocument.AddPage();

@@ -627,6 +627,8 @@ namespace CysaZo
 				_bStartAsModul = false;
 				aWinEltavArgs = null;
 			}
+			// PDFsharp finds fonts only through a resolver
+			clsFontResolver.Register();
             // wir brauchen Admin-Rechte
             StartAsAdmin();
 
@@ -1113,7 +1115,6 @@ namespace CysaZo
 
 		#region Steuerelemente
 
-		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Timer timerEinsatz;
 		private Label lblModVerInfo;
 		private Label lblModMenu;
