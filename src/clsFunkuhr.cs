@@ -569,8 +569,9 @@ namespace CysaZo
                 _sp.ReadTimeout = iReadTimeOut;
                 _sp.DtrEnable = true;
                 _sp.Handshake = Handshake.None;
-                // Parity errors arrive as NUL, which SendAndReceive checks for.
-                _sp.ParityReplace =  0x00;
+                // Parity errors arrive as NUL, which SendAndReceive checks for. Mono's SerialPort
+                // has no ParityReplace and throws; the port works without it.
+                try { _sp.ParityReplace =  0x00; } catch (NotImplementedException) { }
 
                 _sp.Open();
                 if (_sp.IsOpen)

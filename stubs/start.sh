@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# STAND-IN setup (not part of CysaZo): starts CysaZo.exe under Mono with what this machine needs
+# in place of Windows: the DataReceived launcher (stubs/SerialHost), the serial driver's part
+# for pseudo-terminals (libserialpty.so), the Windows zone id (stubs/zoneinfo) and German culture.
+# Arguments go to CysaZo (none: standalone start; six: module start, see README).
+set -e
+root=$(cd "$(dirname "$0")/.." && pwd)
+dotnet build "$root/CysaZo.csproj" -v q -nologo > /dev/null
+dotnet build "$root/stubs/SerialHost/SerialHost.csproj" -v q -nologo > /dev/null
+export LD_PRELOAD="$root/bin/Debug/net48/libserialpty.so" TZDIR="$root/stubs/zoneinfo"
+export LANG=de_DE.UTF-8 MONO_IOMAP=all
+exec mono "$root/stubs/SerialHost/bin/Debug/net48/SerialHost.exe" "$root/bin/Debug/net48/CysaZo.exe" "$@"
