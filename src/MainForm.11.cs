@@ -297,8 +297,8 @@ namespace CysaZo
 					string sFilename = lvInfo.Items[iLvInfoSelIdx].SubItems[6].Text;
 					string sFilePath = Path.Combine(lvInfo.Items[iLvInfoSelIdx].SubItems[7].Text, sFilename);
 					
-					// Opens the file with the program Windows associates with its type.
-					System.Diagnostics.Process.Start(sFilePath);
+					// Opens the file with the program the system associates with its type.
+					OpenWithShell(sFilePath);
 			
 				} catch (Exception)
 				{

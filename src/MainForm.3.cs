@@ -625,9 +625,10 @@ namespace CysaZo {
 					this._PATH2WD	= Path.Combine(this._PATH2WDSEL);
 					this._PATH2EL	= Path.Combine(this._PATH2WDSEL);
 					// Without subfolders, W-files, entry lists and printouts all share the
-					// selected folder itself.
+					// selected folder itself, and the Einsatz overview lies in its einsatz folder.
 					if (!_bCreateSubDirs) {
 						this._PATH2WDUS = Path.Combine(this._PATH2WDSEL);
+						this._PATH2WDJAHR = this._PATH2WDSEL;
 					} else {
 						DateTime akt	= System.DateTime.Now;
 						string jahr		= akt.ToString("yyyy");

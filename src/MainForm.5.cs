@@ -633,6 +633,19 @@ namespace CysaZo
 
     public void LoadHelp()
     {
+      OpenWithShell(sHelpUrl);
+    }
+
+    /// <summary>
+    /// Opens a file or an address with the program the system associates with it. Mono (6.8)
+    /// never hands a file or an address to its opener, so there xdg-open is called by name.
+    /// </summary>
+    public static void OpenWithShell(string target)
+    {
+      if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+        System.Diagnostics.Process.Start(target);
+      else
+        System.Diagnostics.Process.Start("xdg-open", "\"" + target + "\"");
     }
     #endregion
         
@@ -668,18 +681,17 @@ namespace CysaZo
 
         // When the data came from the application folder, only the einsatzlisten and wdatei
         // subtrees are copied. Otherwise the whole tree is copied except log, backup and
-        // config.ini.
+        // config.ini; the folder already in use is not copied onto itself.
         if (oldPath == _APPPATH &&
             _PATH2WDSEL != _APPPATH)
         {
           CopyAppPathData(oldPath, newPath);
         }
-        else
+        else if (oldPath != newPath)
         {
-          // sCdn is the last path segment with its leading backslash, e.g. "C:\Daten\Melbe" gives
-          // "\Melbe". oldPath must contain a backslash, or Substring throws
-          // ArgumentOutOfRangeException.
-          string sCdn = oldPath.Substring(oldPath.LastIndexOf('\\'));
+          // sCdn is the last path segment with its leading separator, e.g. "C:\Daten\Melbe" gives
+          // "\Melbe".
+          string sCdn = oldPath.Substring(oldPath.LastIndexOf(Path.DirectorySeparatorChar));
           CopyDirectoryWithIncludedFiles(oldPath, newPath, sCdn);
         }
         SetUhrenstreifenListViewNewPath(_PATH2WDUS);
@@ -793,11 +805,11 @@ namespace CysaZo
         foreach (string dir in dirs)
         {
           string dc = dir;
-          if (dc.LastIndexOf('\\') == (dc.Length - 1))
+          if (dc.LastIndexOf(Path.DirectorySeparatorChar) == (dc.Length - 1))
           {
             dc = dc.Substring(0, dc.Length - 1);
           }
-          string dirName = dc.Substring(dc.LastIndexOf('\\') + 1);
+          string dirName = dc.Substring(dc.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
           if (dirName == "einsatzlisten")
           { // Kopiert in Ort
@@ -810,11 +822,11 @@ namespace CysaZo
               string dirToCopy = _PATH2WDSEL;
               if (_bCreateSubDirs)
               {
-                if (js.LastIndexOf('\\') == (js.Length - 1))
+                if (js.LastIndexOf(Path.DirectorySeparatorChar) == (js.Length - 1))
                 {
                   js = js.Substring(0, js.Length - 1);
                 }
-                dirName = js.Substring(js.LastIndexOf('\\') + 1);
+                dirName = js.Substring(js.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 dirToCopy = Path.Combine(dirCopyTarget, dirName);
                 if (!Directory.Exists(dirToCopy.ToString()))
                 {
@@ -834,7 +846,7 @@ namespace CysaZo
                 sbFj.Append(dirToCopy);
                 // The substring keeps the leading backslash, so the path becomes dirToCopy
                 // followed by "\name".
-                sbFj.Append(fJ.Substring(fJ.LastIndexOf('\\')));
+                sbFj.Append(fJ.Substring(fJ.LastIndexOf(Path.DirectorySeparatorChar)));
                 File.Copy(fJ, sbFj.ToString(), true);
               }
             }
@@ -852,11 +864,11 @@ namespace CysaZo
 
               if (_bCreateSubDirs)
               {
-                if (js.LastIndexOf('\\') == (js.Length - 1))
+                if (js.LastIndexOf(Path.DirectorySeparatorChar) == (js.Length - 1))
                 {
                   js = js.Substring(0, js.Length - 1);
                 }
-                dirName = js.Substring(js.LastIndexOf('\\') + 1);
+                dirName = js.Substring(js.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 dirToCopy = Path.Combine(dirCopyTarget, dirName);
                 if (!Directory.Exists(dirToCopy.ToString()))
                 {
@@ -883,7 +895,7 @@ namespace CysaZo
               string dirTC = dirToCopy;
               foreach (string fJ in filesJ)
               {
-                string fn2 = fJ.Substring(fJ.LastIndexOf('\\'));
+                string fn2 = fJ.Substring(fJ.LastIndexOf(Path.DirectorySeparatorChar));
                 // The extension is taken from the last '.' of the file name, and a file name
                 // without a '.' makes Substring throw.
                 string fn = fn2.Substring(fn2.LastIndexOf('.')).Trim().ToLower();
@@ -901,7 +913,7 @@ namespace CysaZo
                 
                 StringBuilder sbFj = new StringBuilder();
                 sbFj.Append(dirTC);
-                sbFj.Append(fJ.Substring(fJ.LastIndexOf('\\')));
+                sbFj.Append(fJ.Substring(fJ.LastIndexOf(Path.DirectorySeparatorChar)));
                 File.Copy(fJ, sbFj.ToString(), true);
               }
             }
@@ -961,12 +973,12 @@ namespace CysaZo
         StringBuilder sbTarget = new StringBuilder();
         sbTarget.Append(dirCopyTarget);
 
-        string sSource = dirCopySource.Substring(dirCopySource.LastIndexOf('\\'));
+        string sSource = dirCopySource.Substring(dirCopySource.LastIndexOf(Path.DirectorySeparatorChar));
         // Only a folder whose last segment equals DirNotCreate is not recreated under the target.
         // The top-level source folder's contents therefore land directly in dirCopyTarget, while
         // subfolders keep their names.
         if (sSource != DirNotCreate)
-          sbTarget.Append(dirCopySource.Substring(dirCopySource.LastIndexOf('\\')));
+          sbTarget.Append(dirCopySource.Substring(dirCopySource.LastIndexOf(Path.DirectorySeparatorChar)));
 
         if (!Directory.Exists(sbTarget.ToString()))
         {
@@ -977,11 +989,11 @@ namespace CysaZo
         foreach (string dir in dirs)
         {
           string dc = dir;
-          if (dc.LastIndexOf('\\') == (dc.Length - 1))
+          if (dc.LastIndexOf(Path.DirectorySeparatorChar) == (dc.Length - 1))
           {
             dc = dc.Substring(0, dc.Length - 1);
           }
-          string dirName = dc.Substring(dc.LastIndexOf('\\') + 1);
+          string dirName = dc.Substring(dc.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
           // log and backup folders are skipped at every depth.
           if (dirName != "log" &&
@@ -998,10 +1010,10 @@ namespace CysaZo
         {
           StringBuilder sbFile = new StringBuilder();
           sbFile.Append(sbTarget);
-          sbFile.Append(file.Substring(file.LastIndexOf('\\')));
+          sbFile.Append(file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar)));
           // config.ini is never copied at any level, so the target keeps its own configuration.
           // All other files overwrite existing ones.
-          if (file.Substring(file.LastIndexOf('\\') + 1) != "config.ini")
+          if (file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1) != "config.ini")
           {
             File.Copy (file, sbFile.ToString(), true);
           }

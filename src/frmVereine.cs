@@ -8,8 +8,8 @@ using System.Windows.Forms;
 namespace CysaZo
 {
     /// <summary>
-    /// Edits the club list in the ListView. mainForm.listVerein takes the view's rows only when the
-    /// form closes, and is then saved.
+    /// Edits the club list in the ListView and mainForm.listVerein. When the form closes,
+    /// listVerein is rebuilt from the view's rows and saved.
     /// </summary>
     public class frmVereine : Form
     {
@@ -232,7 +232,8 @@ namespace CysaZo
                         MessageBoxIcon.Question) ==
                     DialogResult.Yes)
                 {
-                    // Removes the row from the view only. listVerein follows when the form closes.
+                    // Removed from listVerein too, which the next add checks and rebuilds the view from.
+                    mainForm.listVerein.RemoveAll(x => x.vnr == lvVereine.Items[iLvVereineSelIdx].Text);
                     lvVereine.Items[iLvVereineSelIdx].Remove();
                 }
             }
