@@ -5,6 +5,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+// The program's settings live in files of the process (XDG_CONFIG_HOME, bgs.xml and vereine.xml
+// beside CysaZo.exe): the tests run one after the other.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CysaZo.Tests
 {
     /// <summary>
