@@ -164,7 +164,9 @@ namespace CysaZo
                 // fertig abwickeln, sobald Verbindug fehlschlägt/abgebrochen wird (wegen nicht vorhandenem Internet)
 
                 // InternetAbfrage starten
-                StreamReader dStream = new StreamReader(dFile.OpenRead(uri));
+                // Disposed at the end of the try block: an open response keeps one of the two
+                // connections per server, and the third check would wait for one until it times out.
+                using StreamReader dStream = new StreamReader(dFile.OpenRead(uri));
                 string sLine = dStream.ReadLine();
 
                 // Wert nach dem '=' übernehmen
