@@ -4,7 +4,13 @@
  * SerialPort refuses to open a socat port pair with CysaZo's settings (8O1 for the adapter,
  * 7O2 for the radio clock). Loaded with LD_PRELOAD into mono, this library keeps the line
  * settings a program sets on a pty and gives them back, and keeps the modem lines, for ptys
- * only. Bytes pass unchanged; other files are not touched. */
+ * only. Bytes pass unchanged; other files are not touched.
+ * Also for serial ports in general: on Windows, SerialPort.ReadExisting returns at once with
+ * what is buffered (often nothing). Mono asks the count (FIONREAD) and then waits in poll() for
+ * the read timeout and throws TimeoutException when nothing comes, which the radio clock search
+ * of CysaZo does not expect on a silent port. After a count of 0 on a terminal, the next poll of
+ * that terminal reports it readable at once, so the read of 0 bytes returns empty, as on
+ * Windows. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
@@ -12,7 +18,9 @@
 #include <sys/ioctl.h>
 #include <sys/stat.h>
 #include <sys/sysmacros.h>
+#include <poll.h>
 #include <termios.h>
+#include <unistd.h>
 
 #define MAXFD 1024
 #define LINE_BITS (PARENB | PARODD | CSTOPB | CSIZE)
@@ -20,6 +28,7 @@
 static tcflag_t line[MAXFD];
 static char has_line[MAXFD];
 static int modem[MAXFD];
+static char counted_empty[MAXFD];
 
 /* Unix98 pty slaves have majors 136-143 */
 static int is_pty(int fd)
@@ -70,6 +79,11 @@ int ioctl(int fd, unsigned long req, ...)
     va_end(ap);
     if (!real)
         real = (int (*)(int, unsigned long, void *))dlsym(RTLD_NEXT, "ioctl");
+    if (req == FIONREAD && fd >= 0 && fd < MAXFD && isatty(fd)) {
+        int r = real(fd, req, arg);
+        counted_empty[fd] = r == 0 && *(int *)arg == 0;
+        return r;
+    }
     if ((req == TIOCMGET || req == TIOCMSET || req == TIOCMBIS || req == TIOCMBIC) && is_pty(fd)) {
         int *v = (int *)arg;
         if (req == TIOCMGET)
@@ -83,4 +97,17 @@ int ioctl(int fd, unsigned long req, ...)
         return 0;
     }
     return real(fd, req, arg);
+}
+
+int poll(struct pollfd *fds, nfds_t n, int timeout)
+{
+    static int (*real)(struct pollfd *, nfds_t, int);
+    if (!real)
+        real = (int (*)(struct pollfd *, nfds_t, int))dlsym(RTLD_NEXT, "poll");
+    if (n == 1 && fds[0].fd >= 0 && fds[0].fd < MAXFD && counted_empty[fds[0].fd] && (fds[0].events & POLLIN)) {
+        counted_empty[fds[0].fd] = 0;
+        fds[0].revents = POLLIN;
+        return 1;
+    }
+    return real(fds, n, timeout);
 }
