@@ -32,13 +32,21 @@ static FILE *open_log(void)
     return fopen(path && *path ? path : "/tmp/cysazo-stubs.log", "a");
 }
 
-/* UTF-16 (ASCII range) to char, for the log */
+/* UTF-16 (Latin-1 range) to UTF-8, for the log; out holds 2 * n + 1 bytes */
 static void narrow(const uint16_t *w, int n, char *out)
 {
     int i;
-    for (i = 0; i < n && w[i]; i++)
-        out[i] = w[i] < 128 ? (char)w[i] : '?';
-    out[i] = 0;
+    for (i = 0; i < n && w[i]; i++) {
+        if (w[i] < 128) {
+            *out++ = (char)w[i];
+        } else if (w[i] < 256) {
+            *out++ = (char)(0xC0 | (w[i] >> 6));
+            *out++ = (char)(0x80 | (w[i] & 0x3F));
+        } else {
+            *out++ = '?';
+        }
+    }
+    *out = 0;
 }
 
 int SetLocalTime(const SYSTEMTIME *t)
@@ -54,15 +62,19 @@ int SetLocalTime(const SYSTEMTIME *t)
 
 static void log_tzi(const char *call, const TIME_ZONE_INFORMATION *z, const uint16_t *key)
 {
-    char std[33], dlt[33], k[129] = "";
+    char std[65], dlt[65], k[257] = "";
     FILE *f = open_log();
     narrow(z->StandardName, 32, std);
     narrow(z->DaylightName, 32, dlt);
     if (key)
         narrow(key, 128, k);
     if (f) {
-        fprintf(f, "kernel32 %s Bias=%d Std=\"%s\" Dlt=\"%s\" StdBias=%d DltBias=%d Key=\"%s\"\n", call, z->Bias, std,
-                dlt, z->StandardBias, z->DaylightBias, k);
+        /* the change dates as yearly rules: month, week (5 = last), weekday (0 = Sunday), time */
+        fprintf(f, "kernel32 %s Bias=%d Std=\"%s\" Dlt=\"%s\" StdBias=%d DltBias=%d StdDate=M%d.%d.%d/%02d:%02d "
+                "DltDate=M%d.%d.%d/%02d:%02d Key=\"%s\"\n", call, z->Bias, std, dlt, z->StandardBias, z->DaylightBias,
+                z->StandardDate.month, z->StandardDate.day, z->StandardDate.dayOfWeek, z->StandardDate.hour,
+                z->StandardDate.minute, z->DaylightDate.month, z->DaylightDate.day, z->DaylightDate.dayOfWeek,
+                z->DaylightDate.hour, z->DaylightDate.minute, k);
         fclose(f);
     }
 }
