@@ -769,6 +769,9 @@ namespace CysaZo {
 		{
 			if (_bHasFunkuhr) {
 				string FUZeit = _cUhr.GetFunkuhrZeit(bSetTime);
+				if (FUZeit == null) {
+					return false;
+				}
 				
 				// 00302001111214
 				string FUHour	= FUZeit.Substring(0, 2);
@@ -794,10 +797,6 @@ namespace CysaZo {
 				DateTime aktSystemzeit = DateTime.Now;
 				CultureInfo di = new CultureInfo("de-DE");
 				string aktzeitString = aktSystemzeit.ToString("HHmmssddMMyy"); // konsistente Schreibweise
-				
-				if (FUZeit == null) {
-					return false;
-				}
 
 			}
 			// Without a radio clock this always returns true and the system time is left
