@@ -5,6 +5,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+// The tests share process-wide state (XDG_CONFIG_HOME, CYSAZO_STUB_LOG, the UI thread): one
+// test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CysaZo.Tests
 {
     /// <summary>

@@ -1,0 +1,315 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace CysaZo.Tests
+{
+    /// <summary>
+    /// The time sources of the start checks: SNTP (needs the SNTP stand-in on 127.0.0.1:123 and
+    /// the pool names in /etc/hosts, as .ci/run sets up), the radio clock (stubs/funkuhr.py on a
+    /// socat pty pair) and the time zone (registry entry of stubs/tzregistry.py). What the program
+    /// asks of the clock and zone is read from the kernel32/advapi32 stand-ins' log.
+    /// </summary>
+    public class TimeTests
+    {
+        private static readonly string Repo = FindRepo();
+
+        private static string FindRepo()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "stubs", "funkuhr.py")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            }
+            return dir;
+        }
+
+        /// <summary>Points the native stand-ins at a fresh log file.</summary>
+        private static string NewStubLog()
+        {
+            string log = Path.Combine(Path.GetTempPath(), "cysazo-stubs-" + Guid.NewGuid().ToString("N") + ".log");
+            Environment.SetEnvironmentVariable("CYSAZO_STUB_LOG", log);
+            return log;
+        }
+
+        private static string[] Log(string log)
+        {
+            return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+        }
+
+        /// <summary>The times the program gave SetLocalTime, as the kernel32 stand-in logged them.</summary>
+        private static DateTime[] LocalTimesSet(string log)
+        {
+            return Log(log).Where(l => l.StartsWith("kernel32 SetLocalTime "))
+                .Select(l => DateTime.ParseExact(l.Substring(22), "dd.MM.yyyy HH:mm:ss.fff", CultureInfo.InvariantCulture))
+                .ToArray();
+        }
+
+        private static void Near(DateTime expected, DateTime actual, double seconds = 5)
+        {
+            Assert.True(Math.Abs((actual - expected).TotalSeconds) < seconds, "expected about " + expected.ToString("HH:mm:ss") + ", got " + actual.ToString("HH:mm:ss"));
+        }
+
+        [Fact]
+        public void StartCheck_TimeServer_AnswersThroughThePoolNames_AndTheClockIsSet()
+        {
+            StartTests.NewAppData();
+            string log = NewStubLog();
+            MainForm mf = StartTests.NewModule();
+            UiThread.Run(() =>
+            {
+                Assert.True((bool)Priv.Call(mf, "CheckZeitServer"));
+                Assert.Equal(0, mf._iUsedTimeServer);
+                mf.Dispose();
+            });
+            DateTime[] set = LocalTimesSet(log);
+            Assert.Single(set);
+            Near(DateTime.Now, set[0]);
+        }
+
+        /// <summary>
+        /// An SNTP server on 127.0.0.2:123 whose clock runs 90 s ahead, then one that answers with
+        /// stratum 0 (kiss-o'-death), which must count as no answer.
+        /// </summary>
+        [Fact]
+        public void SntpAnswer_ServerOffsetMovesTheClock_StratumZeroIsNoAnswer()
+        {
+            StartTests.NewAppData();
+            string log = NewStubLog();
+            int stratum = 2;
+            using (var server = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.2"), 123)))
+            {
+                var thread = new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            IPEndPoint from = null;
+                            byte[] req = server.Receive(ref from);
+                            byte[] reply = new byte[48];
+                            reply[0] = (3 << 3) | 4;
+                            reply[1] = (byte)stratum;
+                            Array.Copy(req, 40, reply, 24, 8);
+                            NtpTime(reply, 32, DateTime.UtcNow.AddSeconds(90));
+                            NtpTime(reply, 40, DateTime.UtcNow.AddSeconds(90));
+                            server.Send(reply, reply.Length, from);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // closed at the end of the test
+                    }
+                }) { IsBackground = true };
+                thread.Start();
+
+                MainForm mf = StartTests.NewModule();
+                UiThread.Run(() =>
+                {
+                    mf.ntpSvrStd = new[] { "127.0.0.2" };
+                    Assert.True((bool)Priv.Call(mf, "CheckZeitServer"));
+                });
+                DateTime[] set = LocalTimesSet(log);
+                Assert.Single(set);
+                Near(DateTime.Now.AddSeconds(90), set[0]);
+
+                stratum = 0;
+                UiThread.Run(() =>
+                {
+                    Assert.False((bool)Priv.Call(mf, "CheckZeitServer"));
+                    mf.Dispose();
+                });
+                Assert.Single(LocalTimesSet(log));
+                Assert.True(Dialogs.SawText("Verbindung zum Zeitserver konnte nicht hergestellt werden!"));
+            }
+        }
+
+        private static void NtpTime(byte[] b, int offset, DateTime utc)
+        {
+            double ms = (utc - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+            ulong value = ((ulong)(ms / 1000) << 32) | (ulong)((ms % 1000) * 0x100000000L / 1000);
+            for (int i = 7; i >= 0; i--)
+            {
+                b[offset + i] = (byte)value;
+                value >>= 8;
+            }
+        }
+
+        [Fact]
+        public void WrongZone_DialogSetsWesternEuropeanZone_UnknownZoneIsReported()
+        {
+            StartTests.NewAppData();
+            string log = NewStubLog();
+            MainForm mf = StartTests.NewModule();
+            UiThread.Run(() =>
+            {
+                // Mono never names the local zone "(UTC+01:00) ... Berlin": the check fails here.
+                Assert.False(mf.CheckTimeZone());
+                mf._bTimeZoneError = true;
+                using (var f = new frmZeitZone(mf))
+                {
+                    f.Show();
+                    Priv.Get<Button>(f, "btnSetzen").PerformClick();
+                }
+                Assert.False(mf._bTimeZoneError);
+            });
+            Assert.True(Dialogs.SawText("Die Zeitzone wurde eingestellt."));
+            string[] lines = Log(log);
+            string set = lines.Single(l => l.Contains("TimeZoneInformation"));
+            // the registry's TZI of "W. Europe Standard Time": CET, summer time from the last
+            // Sunday of March 02:00 to the last Sunday of October 03:00
+            Assert.Contains("Bias=-60 Std=\"Mitteleuropäische Zeit\" Dlt=\"Mitteleuropäische Sommerzeit\" StdBias=0 DltBias=-60 StdDate=M10.5.0/03:00 DltDate=M3.5.0/02:00", set);
+            int at = Array.IndexOf(lines, set);
+            Assert.Contains("AdjustTokenPrivileges attributes 2", lines[at - 1]);
+            Assert.Contains("AdjustTokenPrivileges attributes 0", lines.Last());
+
+            UiThread.Run(() =>
+            {
+                mf._bTimeZoneError = true;
+                mf.sTimeZoneId = "Mars Standard Time";
+                using (var f = new frmZeitZone(mf))
+                {
+                    f.Show();
+                    Priv.Get<Button>(f, "btnSetzen").PerformClick();
+                }
+                Assert.True(mf._bTimeZoneError);
+                mf.Dispose();
+            });
+            Assert.True(Dialogs.SawText("Die Zeitzone konnte nicht eingestellt werden."));
+            Assert.Single(Log(log).Where(l => l.Contains("TimeZoneInformation")));
+        }
+
+        [Fact]
+        public void RadioClock_ValidTime_IsFound_SetsTheClock_AndThePanelSaysSo()
+        {
+            StartTests.NewAppData();
+            string log = NewStubLog();
+            using (var silent = new PtyPair())
+            using (var pair = new PtyPair())
+            {
+                silent.Start(null);
+                pair.Start("stubs/funkuhr.py");
+                MainForm mf = StartTests.NewModule();
+                UiThread.Run(() =>
+                {
+                    // the search asks every port in turn; the first one stays silent
+                    mf._cCom._aAvailablePorts = new[] { silent.Port, pair.Port };
+                    // without a time server the start takes the time from a valid radio clock
+                    mf._bSntpError = true;
+                    Priv.Call(mf, "SucheFunkuhr", false);
+                    Assert.True(mf._bHasFunkuhr);
+                    Assert.Equal(pair.Port, mf._cUhr.comPortFunkuhr);
+                    Assert.True(mf._cUhr.fuGueltig);
+                    Priv.Call(mf, "pbFunkuhrInfo_MouseHover", null, EventArgs.Empty);
+                    Assert.Equal("GÜLTIG", Priv.Get<Label>(mf, "lblFuZeitStatus").Text);
+                    Assert.Equal("AUSREICHEND", Priv.Get<Label>(mf, "lblFuBatterie").Text);
+                });
+                DateTime german = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "W. Europe Standard Time");
+                Near(german, DateTime.ParseExact(mf._cUhr.fuZeit, "HHmmssddMMyy", CultureInfo.InvariantCulture));
+                DateTime[] set = LocalTimesSet(log);
+                Assert.NotEmpty(set);
+                Assert.All(set, t => Near(german, t));
+                UiThread.Run(() => mf.Dispose());
+            }
+        }
+
+        [Fact]
+        public void RadioClock_StatusBits_InvalidTimeAndLowBattery()
+        {
+            StartTests.NewAppData();
+            string log = NewStubLog();
+            using (var pair = new PtyPair())
+            {
+                pair.Start("stubs/funkuhr.py", "--invalid", "--battery-low");
+                MainForm mf = StartTests.NewModule();
+                UiThread.Run(() =>
+                {
+                    mf._cCom._aAvailablePorts = new[] { pair.Port };
+                    mf._bSntpError = true;
+                    Priv.Call(mf, "SucheFunkuhr", false);
+                    Assert.True(mf._bHasFunkuhr);
+                    Assert.False(mf._cUhr.fuGueltig);
+                    Assert.Equal("", mf._cUhr.fuZeit);
+                    Priv.Call(mf, "pbFunkuhrInfo_MouseHover", null, EventArgs.Empty);
+                    Assert.Equal("UNGÜLTIG", Priv.Get<Label>(mf, "lblFuZeitStatus").Text);
+                    Assert.Equal("ZU NIEDRIG", Priv.Get<Label>(mf, "lblFuBatterie").Text);
+                    mf.Dispose();
+                });
+                Assert.Empty(LocalTimesSet(log));
+            }
+        }
+
+        [Fact]
+        public void CheckSystemZeit_RadioClockGivesNoReply_ReturnsFalse()
+        {
+            StartTests.NewAppData();
+            string log = NewStubLog();
+            using (var pair = new PtyPair())
+            {
+                pair.Start(null);
+                MainForm mf = StartTests.NewModule();
+                UiThread.Run(() =>
+                {
+                    mf._bHasFunkuhr = true;
+                    mf._cUhr.comPortFunkuhr = pair.Port;
+                    Assert.False(mf.CheckSystemZeit(true));
+                    mf.Dispose();
+                });
+                Assert.Empty(LocalTimesSet(log));
+            }
+        }
+
+        /// <summary>
+        /// A socat pty pair in a temp folder: the program opens Port, a stand-in (a script of the
+        /// repository, or none for a silent line) the other end.
+        /// </summary>
+        private sealed class PtyPair : IDisposable
+        {
+            private readonly string dir = Path.Combine(Path.GetTempPath(), "cysazo-pty-" + Guid.NewGuid().ToString("N"));
+            private Process socat, standIn;
+
+            public string Port => Path.Combine(dir, "port");
+
+            public void Start(string script, params string[] args)
+            {
+                Directory.CreateDirectory(dir);
+                string other = Path.Combine(dir, "stand-in");
+                socat = Run("socat", "pty,raw,echo=0,link=" + Port + " pty,raw,echo=0,link=" + other);
+                Assert.True(UiThread.WaitFor(() => File.Exists(Port) && File.Exists(other), 5000), "socat made no pty pair");
+                if (script != null)
+                {
+                    standIn = Run("python3", Path.Combine(Repo, script) + " " + other + " " + string.Join(" ", args));
+                    Assert.Contains("bereit", standIn.StandardOutput.ReadLine());
+                }
+            }
+
+            /// <summary>Without the test host's serial preload library, which is the program's.</summary>
+            private static Process Run(string file, string args)
+            {
+                var psi = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true };
+                psi.EnvironmentVariables.Remove("LD_PRELOAD");
+                return Process.Start(psi);
+            }
+
+            public void Dispose()
+            {
+                foreach (Process p in new[] { standIn, socat })
+                {
+                    if (p != null && !p.HasExited)
+                    {
+                        p.Kill();
+                        p.WaitForExit(2000);
+                    }
+                }
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
