@@ -183,7 +183,7 @@ namespace CysaZo.Tests
                 mf.Dispose();
             });
             Assert.True(Dialogs.SawText("Die Zeitzone konnte nicht eingestellt werden."));
-            Assert.Single(Log(log).Where(l => l.Contains("TimeZoneInformation")));
+            Assert.Single(Log(log), l => l.Contains("TimeZoneInformation"));
         }
 
         [Fact]
