@@ -176,7 +176,7 @@ namespace CysaZo
                     while (sReadLine.IndexOf("f") == -1 && bReadTimeOut == false)     // Warten f echo
                     {
                         System.Windows.Forms.Application.DoEvents();
-                        sReadLine += ReadArrived();
+                        sReadLine += _sp.ReadExisting();
                     }
                     StopTimer();
                     if (sReadLine.IndexOf("f") > -1)
@@ -190,7 +190,7 @@ namespace CysaZo
                         while (sReadLine.IndexOf("\r") < 2 && bReadTimeOut == false)     // warten bis RN kommt
                         {
                             System.Windows.Forms.Application.DoEvents();
-                            sReadLine += ReadArrived();
+                            sReadLine += _sp.ReadExisting();
                         }
                         StopTimer();
                         sReadLine = sReadLine.TrimStart();
@@ -238,7 +238,7 @@ namespace CysaZo
                 while (sReadLine.IndexOf("f") == -1 && bReadTimeOut == false)     // Warten f echo
                 {
                     System.Windows.Forms.Application.DoEvents();
-                    sReadLine += ReadArrived();
+                    sReadLine += _sp.ReadExisting();
                 }
                 StopTimer();
                 if (sReadLine.IndexOf("f") > -1)
@@ -250,7 +250,7 @@ namespace CysaZo
                     while (sReadLine.IndexOf("\r") < 2 && bReadTimeOut == false)     // warten bis RN kommt
                     {
                         System.Windows.Forms.Application.DoEvents();
-                        sReadLine += ReadArrived();
+                        sReadLine += _sp.ReadExisting();
                     }
                     StopTimer();
                     sReadLine = sReadLine.TrimStart();
@@ -265,7 +265,7 @@ namespace CysaZo
                 while (sReadLine.IndexOf("g") == -1 && bReadTimeOut == false)     // Warten g echo
                 {
                     System.Windows.Forms.Application.DoEvents();
-                    sReadLine += ReadArrived();
+                    sReadLine += _sp.ReadExisting();
                 }
                 StopTimer();
                 if (sReadLine.IndexOf("g") > -1)
@@ -277,7 +277,7 @@ namespace CysaZo
                     while (sReadLine.IndexOf("\r") < 2 && bReadTimeOut == false)     // warten bis RN kommt
                     {
                         System.Windows.Forms.Application.DoEvents();
-                        sReadLine += ReadArrived();
+                        sReadLine += _sp.ReadExisting();
                     }
                     StopTimer();
                     sReadLine = sReadLine.TrimStart();
@@ -309,7 +309,7 @@ namespace CysaZo
                 while (sReadLine.IndexOf("o") == -1 && bReadTimeOut == false)     // Warten o echo
                 {
                     System.Windows.Forms.Application.DoEvents();
-                    sReadLine += ReadArrived();
+                    sReadLine += _sp.ReadExisting();
                 }
                 // With ParityReplace 0x00 a byte with a parity error arrives as NUL. Then the call
                 // returns true at once, with only fuBatterie changed and the timer running until
@@ -333,7 +333,7 @@ namespace CysaZo
                     while (sReadLine.IndexOf("\r") < 2 && bReadTimeOut == false)     // warten bis RN kommt
                     {
                         System.Windows.Forms.Application.DoEvents();
-                        sReadLine += ReadArrived();
+                        sReadLine += _sp.ReadExisting();
                     }
                     StopTimer();
                     // '?' characters are removed before the length check.
@@ -586,15 +586,6 @@ namespace CysaZo
             }
             return open;
             
-        }
-
-        /// <summary>
-        /// What has arrived so far, "" when nothing has, as ReadExisting gives it on Windows. Mono's
-        /// ReadExisting waits ReadTimeout for a first byte and then throws TimeoutException.
-        /// </summary>
-        private string ReadArrived()
-        {
-            return _sp.BytesToRead > 0 ? _sp.ReadExisting() : "";
         }
 
         private void CloseComPort()
