@@ -223,12 +223,10 @@ namespace CysaZo
       }
     }
 
-    /// <summary>
-    /// Each call adds another handler, so calling it twice delivers every event twice.
-    /// </summary>
     public void ComStartDataEvent_MC()
     {
       if (_bComError) { return; }
+      _spMC.DataReceived -= new SerialDataReceivedEventHandler(port_DataReceived_MC);
       _spMC.DataReceived += new SerialDataReceivedEventHandler(port_DataReceived_MC);
     }
     private void ComStartDataEvent_FU()

@@ -566,6 +566,7 @@ namespace CysaZo
       bDoPrint = false;
       sEinTauben = "";
       iEinTauben = 0;
+      bWithSignatur = false;
       rtfPrint.Text = "";
       rtfEinsatz.Text = "";
 

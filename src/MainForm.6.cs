@@ -265,6 +265,7 @@ namespace CysaZo
         private void StartSendTimeTimer(int iVal = 30000)
         {
             bSendTimeTimeOut = false;
+            bCanSendTime = false;
             timerSendTime.Enabled = true;
             timerSendTime.Interval = iVal;
             timerSendTime.Start();

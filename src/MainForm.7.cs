@@ -185,8 +185,8 @@ namespace CysaZo
                             }
 
                             #region NEU BY ERSTELLESATZART - Signatur prüfen
-                            // bWithSignatur is only ever set to true here. A fifth line longer
-                            // than 75 characters marks a strip with signature data.
+                            // A fifth line longer than 75 characters marks a strip with
+                            // signature data.
                             if (i == 4)
                             {
                                 if (strNewLines[i].Length > 75)
@@ -634,7 +634,7 @@ namespace CysaZo
                 for (int d = 0; d < lDatein.Count(); d++)
                 {
                     List<string> lines = new List<string>();
-                    lines.AddRange(System.IO.File.ReadAllLines(lDatein[d]).ToList());
+                    lines.AddRange(System.IO.File.ReadAllLines(lDatein[d]).Where(z => z != "").ToList());
                     if (d == 0)
                     {
                         cWdatei.AddZuechterSatz(lines[1]);
@@ -663,7 +663,7 @@ namespace CysaZo
                         if (lines[l].Substring(0, 1) == "2")
                         {
                             cWdatei.AddUhrenSatz(lines[l]);
-                            if ((lines[l + 1].Substring(0, 1) != "2") && (lines[l + 1].Substring(0, 1) == "3"))
+                            if (l + 1 < lines.Count() && (lines[l + 1].Substring(0, 1) != "2") && (lines[l + 1].Substring(0, 1) == "3"))
                             {
                             }
 
@@ -783,7 +783,7 @@ namespace CysaZo
                 // File.Create returns an open stream, which must be closed before the StreamWriter
                 // opens the same path. The header is written only into a new log.
                 var logfiles = File.Create(path);
-                data = _LOGFILE + ": Erstellt am " + DateTime.Now.ToShortDateString() + " um "
+                data = _LOGBG + ": Erstellt am " + DateTime.Now.ToShortDateString() + " um "
                              + DateTime.Now.ToLongTimeString() + Environment.NewLine +
                              Environment.NewLine + data;
                 logfiles.Close();

@@ -383,7 +383,7 @@ namespace CysaZo
 
 				if (sCheckTestflug == "00200000000000002000000000" || sCheckTestflug == "00000000000000000000000000")
 				{
-					ShowMsgBox("Das Bediengerät ist noch nicht abgeschlagen!" + Environment.NewLine + "Sie müssen erst abschlagen.", "EXLAMATION");
+					ShowMsgBox("Das Bediengerät ist noch nicht abgeschlagen!" + Environment.NewLine + "Sie müssen erst abschlagen.", "EXCLAMATION");
 					return false;
 				}
 

@@ -393,12 +393,12 @@ namespace CysaZo
                             sAltBen = GetAlteBennungen(iidx, Satz3VTaube); ;
                             sUnDefBen = satz.Substring(30, 52);
                             satz = CheckBenennungen(satz, sUnDefBen, sAltBen);
-                            ManipuliereVTaube(satz, abschlag,"INT13");
+                            satz = ManipuliereVTaube(satz, abschlag,"INT13");
                             Satz3VTaube[iidx] = satz;
                         }
                         else
                         {
-                            ManipuliereVTaube(satz, abschlag,"INT13");
+                            satz = ManipuliereVTaube(satz, abschlag,"INT13");
                             Satz3VTaube.Add(satz);
                         }
                     }
@@ -414,7 +414,7 @@ namespace CysaZo
                                 sAltBen = GetAlteBennungen(iidx, Satz3VTaube);
                                 sUnDefBen = satz.Substring(30, 52);
                                 satz = CheckBenennungen(satz, sUnDefBen, sAltBen);
-                                ManipuliereVTaube(satz, abschlag,"INT13");
+                                satz = ManipuliereVTaube(satz, abschlag,"INT13");
                                 Satz3VTaube[iidx] = satz;
                             }
                             else
@@ -479,7 +479,7 @@ namespace CysaZo
                                 sAltBen = GetAlteBennungen(iidx, Satz3VTaube);
                                 sUnDefBen = satz.Substring(30, 52);
                                 satz = CheckBenennungen(satz, sUnDefBen, sAltBen);
-                                ManipuliereVTaube(satz, abschlag,"INT13");
+                                satz = ManipuliereVTaube(satz, abschlag,"INT13");
                                 Satz3VTaube[iidx] = satz;
                             }
                             else
