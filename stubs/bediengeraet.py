@@ -267,7 +267,8 @@ def exchange_abschlag(port, bg, args):
             break
         t, ck = bg.zeit_setzen(frame)
         frames += 1
-        log("<- Zeit %d: %s (%s)" % (frames, t.strftime("%d.%m.%y %H:%M:%S"), ck))
+        empfangen = datetime.datetime.now(BERLIN).strftime("%H:%M:%S.%f")[:-3]
+        log("<- Zeit %d: %s (%s), empfangen %s" % (frames, t.strftime("%d.%m.%y %H:%M:%S"), ck, empfangen))
     bg.abschlag = bg.jetzt().replace(microsecond=0)
     bg.gps = datetime.datetime.now(BERLIN).replace(microsecond=0, tzinfo=None)  # GPS receiver
     time.sleep(1)

@@ -4,6 +4,11 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Xunit;
+
+// The tests share one WinForms thread, the process environment (XDG_CONFIG_HOME) and the serial
+// event pump: they run one after the other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace CysaZo.Tests
 {
@@ -168,6 +173,25 @@ namespace CysaZo.Tests
             {
                 throw e.InnerException;
             }
+        }
+    }
+
+    /// <summary>
+    /// SerialHost's pump, started once for the test process, raises DataReceived for the serial
+    /// ports of the open forms, as the launcher does for the program (a second pump would raise
+    /// every event twice).
+    /// </summary>
+    public static class SerialPump
+    {
+        private static readonly Lazy<bool> started = new Lazy<bool>(() =>
+        {
+            new SerialHost.SerialEventPump().Start();
+            return true;
+        });
+
+        public static void Start()
+        {
+            _ = started.Value;
         }
     }
 }
