@@ -27,10 +27,11 @@ Data file (JSON), the device's memory:
   auflassort      release place
   signiert        true: the strip carries signatures (2 letters at the end of the signed lines)
   anschlag        basketing time "HH:MM:SS" on the day before the flight (default 19:00:00)
-The flight day is the day of the knock-off, or the day before when a bird arrived later in the
-day than the knock-off time.
-  tauben          birds: {"ring": "DV-0123-24-567", "chip": 8 characters,
-                  "ankunft": "HH:MM:SS" on the flight day or missing for a bird not clocked, "status": "!" valid (default), "V" late, "?" unconfirmed}
+  tauben          birds: {"ring": "DV-0123-24-567", "chip": 8 characters, "ankunft": "HH:MM:SS"
+                  on the flight day or missing for a bird not clocked, "status": "!" valid
+                  (default), "V" late, "?" unconfirmed}
+All text is printable ASCII. The flight day is the day of the knock-off, or the day before when
+a bird arrived later in the day than the knock-off time.
 The signatures are computed here (HMAC-SHA256 keyed with serial number and transponder, two
 letters A-Z); CysaZo only reads them.
 
