@@ -120,8 +120,8 @@ namespace CysaZo {
 			pnlModNew.Visible = true;
 			
 			imgStatusFunk.Image = imgKreisNeu.Images[0];
-			imgStatusMc.Image = imgKreisNeu.Images[3];
-			imgStatusBg.Image = imgKreisNeu.Images[5];
+			imgStatusMc.Image = imgKreisNeu.Images[5];
+			imgStatusBg.Image = imgKreisNeu.Images[3];
 			imgStatusCom.Image = imgKreisNeu.Images[7];
 			
 			lblModInfo.BackColor = colorSolroza;
