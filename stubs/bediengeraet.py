@@ -17,12 +17,20 @@ Modes (one function per exchange, listed in EXCHANGES):
             85 SS MI HH DD MO YY 0D CK 84 set the device clock; then the strip: '@' alone,
             body chunks, 0x90 alone; then the read commands F4 F5 FF FA F9 F7 FD F3, each
             answered with <command byte><ASCII payload>04.
+  altesbg   old device, Club-Abschlag in module mode -ab (exchange C of notes B section 2.1;
+            CysaZo needs its radio clock with valid time): announce 3F 8D; ESA init -> A5;
+            AR status -> 94; ESA status; the breeder presses "print" (--key) -> the time
+            request, 90 8C 86 padded so that CysaZo has 11 bytes since the init; two time
+            frames set the clock (knock-off time); the breeder picks the flight, then the strip:
+            '@' with the first lines, body chunks, tail " -" and form feed (20 2D 0C), no 90.
+            The old device signs nothing (CysaZo adds the signatures) and has no transponder;
+            its "version" is printed beside the serial number (e.g. "TEE401 V2.35k").
 
 Data file (JSON), the device's memory:
   regv, rv, verein, mitglied  breeder number, 3+2+2+3 digits ("007", "05", "01", "234")
   name            breeder name (up to 20 characters)
   seriennummer    serial number, 10 characters
-  transponder     8 characters (reported with the version)
+  transponder     8 characters (reported with the version; none on an old device)
   version         firmware, "BRD2.0" is the one CysaZo accepts
   auflassort      release place
   signiert        true: the strip carries signatures (2 letters at the end of the signed lines)
@@ -130,7 +138,7 @@ class Geraet:
         self.verein, self.mitglied = data["verein"], data["mitglied"]
         self.name = data["name"]
         self.sn = data["seriennummer"]
-        self.transponder = data["transponder"]
+        self.transponder = data.get("transponder", "")
         self.version = data.get("version", "BRD2.0")
         self.ort = data["auflassort"]
         self.signiert = data.get("signiert", False)
@@ -288,6 +296,80 @@ def exchange_abschlag(port, bg, args):
 
 
 EXCHANGES = {"abschlag": exchange_abschlag}
+
+
+# Exchange C: old device ("altes BG"). The ESA status frame: 94, "1100//   TCA106 V1.0.6  00000106", 84.
+FRAMES[0x94] = (34, "esa-status")
+WOCHENTAG = ("Mo", "Di", "Mi", "Do", "Fr", "Sa", "So")
+
+
+def streifen_alt(bg):
+    """The old device's strip (text after '@'), lines as DoPrintBg and CreatePdfFileAltesBG read
+    them: Datum/Uhrzeit in lines 0/1, serial number (12 columns), code number with a leading 0,
+    the title in line 5, the times from line 14 on, the bird rows unindented with the day at
+    column 25 (all rows under 79 characters: CysaZo appends a signature up to column 79)."""
+    ab, an, druck = bg.abschlag, bg.anschlag(), bg.jetzt()
+    zeit = lambda t: t.strftime("%d.%m.%y %H:%M:%S ") + WOCHENTAG[t.weekday()]
+    zeilen = [
+        "  Datum       : " + druck.strftime("%d.%m.%y"),
+        "  Uhrzeit     : " + druck.strftime("%H:%M:%S"),
+        "  Seriennummer: " + bg.sn.ljust(12) + bg.version,
+        "  Code-Nummer : 0" + bg.regv + bg.rv + bg.verein + bg.mitglied,
+        "  Name        : " + bg.name,
+        "  Uhrenstreifen",
+        "  " + "-" * 44,
+        "  Auflassort  : " + bg.ort,
+        "  gesetzte Tauben    : %3d" % len(bg.tauben),
+        "  konstatierte Tauben: %3d" % len(bg.konstatiert()),
+        "  " + "-" * 44,
+    ]
+    zeilen += [""] * (14 - len(zeilen))
+    zeilen += [
+        "  Anschlagzeit: " + zeit(an),
+        "  Abschlagzeit: " + zeit(ab),
+        "",
+        "Nr. Ring                 Ankunft",
+    ]
+    for nr, t in enumerate(bg.konstatiert(), 1):
+        zeilen.append("%03d %-20s %s %s" % (nr, t["ring"], bg.ankunft(t).strftime("%d.%m. %H:%M:%S"), t.get("status", "!")))
+    return zeilen + ["", "  " + " -" * 22]
+
+
+def exchange_altes_bg(port, bg, args):
+    port.send(b"\x3f\x8d", "Anmeldung (altes BG)")
+    if port.expect("init", first=0x31) is None:
+        return False
+    log("<- ESA-Init")
+    time.sleep(0.1)
+    port.send(b"\xa5", "Init ok")
+    port.expect("status")
+    log("<- AR-Status")
+    time.sleep(0.1)
+    port.send(b"\x94", "Status")
+    log("<- ESA-Status", port.expect("esa-status")[1:-1].decode("ascii"))
+    taste(args)
+    # CysaZo asks for the time once it has 11 bytes since its init (A5, 94 sent) holding 90 8C 86
+    # from the fifth byte on
+    vorher = 2
+    frei = max(0, 4 - vorher)
+    port.send(bytes(frei) + b"\x90\x8c\x86" + bytes(11 - vorher - frei - 3), "Zeitanforderung")
+    for n in (1, 2):
+        frame = port.expect("zeit", timeout=None if n == 1 else 5)
+        if frame is None:
+            return False
+        t, ck = bg.zeit_setzen(frame)
+        log("<- Zeit %d: %s (%s)" % (n, t.strftime("%d.%m.%y %H:%M:%S"), ck))
+    bg.abschlag = bg.jetzt().replace(microsecond=0)
+    time.sleep(1)  # the breeder picks the flight
+    zeilen = streifen_alt(bg)
+    port.send(("@" + "".join(z + "\r\n" for z in zeilen[:3])).encode("ascii"), "Uhrenstreifen Anfang")
+    for i in range(3, len(zeilen) - 1, 3):
+        port.send("".join(z + "\r\n" for z in zeilen[i:min(i + 3, len(zeilen) - 1)]).encode("ascii"), "Uhrenstreifen")
+    port.send((zeilen[-1] + "\f").encode("ascii"), "Uhrenstreifen Ende")
+    return True
+
+
+EXCHANGES["altesbg"] = exchange_altes_bg
 
 
 def main():

@@ -2,7 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
-using System.Threading;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -63,9 +64,9 @@ namespace CysaZo.Tests
         public void SignalFiles_ClosePortClosesAndOpenPortReopens()
         {
             string dir = NewDir();
-            using (var pair = new PtyPair("/dev/ttyUSB50"))
+            using (var pair = new PortPair("adapter"))
             {
-                MainForm mf = NewModule("-7", "-5", "-/dev/ttyUSB50", "-" + dir, "-ab", "-1");
+                MainForm mf = NewModule("-7", "-5", "-" + pair.Program, "-" + dir, "-ab", "-1");
                 SerialPort sp = null;
                 UiThread.Run(() =>
                 {
@@ -88,7 +89,7 @@ namespace CysaZo.Tests
                 UiThread.Run(() =>
                 {
                     Assert.Equal(FormWindowState.Normal, mf.WindowState);
-                    Assert.Equal("/dev/ttyUSB50", sp.PortName);
+                    Assert.Equal(pair.Program, sp.PortName);
                     mf.ComPortClose(sp);
                     mf.Dispose();
                 });
@@ -118,34 +119,124 @@ namespace CysaZo.Tests
             Assert.Equal(new[] { "0" + "1234567890" + "0705012345" + "ABCD1234",
                 "110070501MUSTER", "2F4UHR", "3FD1\tFD2", "4ZO1\tZO2", "5TCA_READY" }, lines);
         }
-    }
 
-    /// <summary>A serial port pair made by socat: the program opens Link, the test the other end.</summary>
-    internal sealed class PtyPair : IDisposable
-    {
-        public readonly string Link;
-        public readonly string Peer;
-        private readonly Process socat;
-
-        public PtyPair(string link)
+        /// <summary>
+        /// The module job for a new device: the device stand-in on a port pair is read through the
+        /// program's own receive path (port opened behind the licence check as the port dialog
+        /// does, the time from the radio clock stand-in); the caller finds the W-file and the strip
+        /// PDF copied into its folder and the device's raw data in org/, ended by 5TCA_READY.
+        /// </summary>
+        [Fact]
+        public void NewDevice_WFileStripPdfAndOrgFileForTheCaller()
         {
-            Link = link;
-            Peer = Path.Combine(Path.GetTempPath(), "peer-" + Path.GetFileName(link));
-            socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " pty,raw,echo=0,link=" + Peer)
-            { UseShellExecute = false });
-            for (int i = 0; i < 50 && !(File.Exists(link) && File.Exists(Peer)); i++)
+            WithModule((mf, mc, app, dir) =>
             {
-                Thread.Sleep(100);
+                AbschlagTests.ReadDevice(mf, mc, AbschlagTests.WriteDevice(app, "4711000123", true));
+
+                string wFile = Directory.GetFiles(Priv.Get<string>(mf, "_PATH2WD"), "w00705*_01234.d00").Single();
+                Assert.Equal(File.ReadAllBytes(wFile), File.ReadAllBytes(Path.Combine(dir, Path.GetFileName(wFile))));
+                string pdf = Directory.GetFiles(Priv.Get<string>(mf, "_PATH2WDUS"), "u00705*_01234_4711000123.pdf").Single();
+                Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(Path.Combine(dir, "uhrenstreifen", Path.GetFileName(pdf))));
+
+                string[] org = File.ReadAllLines(Path.Combine(dir, "org", Path.GetFileNameWithoutExtension(wFile) + "_org.txt"));
+                Assert.Equal(new[] { "0", "1", "2", "3", "4", "5" }, org.Select(l => l.Substring(0, 1)));
+                Assert.Equal("0" + "4711000123" + "0070501234" + "T0004711", org[0]);
+                Assert.Equal("4" + "04A1B2C3D012324567\t04A1B2D7D0123241204\t04A1C011D04562388", org[4]);
+                Assert.Equal("5TCA_READY", org[5]);
+                Assert.False(File.Exists(Path.Combine(dir, "altes.bg")));
+            });
+        }
+
+        /// <summary>
+        /// The old-device Abschlag (exchange C) played by the device stand-in on a port pair
+        /// through the program's own receive path, the time from the radio clock stand-in: the
+        /// strip gets its signatures, becomes a PDF (also in the caller's uhrenstreifen folder) and
+        /// the marker file altes.bg tells the caller an old device was read.
+        /// </summary>
+        [Fact]
+        public void OldDevice_SignedStripPdfAndMarkerFileForTheCaller()
+        {
+            WithModule((mf, mc, app, dir) =>
+            {
+                string data = Path.Combine(app, "alt.json");
+                File.WriteAllText(data, "{\"regv\": \"007\", \"rv\": \"05\", \"verein\": \"01\", \"mitglied\": \"234\","
+                    + " \"name\": \"Max Mustermann\", \"seriennummer\": \"49009999\", \"version\": \"TEE401 V2.35k\","
+                    + " \"auflassort\": \"Hannover\", \"tauben\": [{\"ring\": \"DV-0123-24-567\", \"ankunft\": \"11:02:13\"},"
+                    + " {\"ring\": \"DV-0123-24-1204\", \"ankunft\": \"11:04:40\", \"status\": \"V\"}, {\"ring\": \"DV-0456-23-88\"}]}");
+                using (var bg = StubProcess.Python("bediengeraet.py", mc.Device, data, "--mode", "altesbg", "--key", "0.5"))
+                {
+                    Assert.True(bg.WaitForExit(60000), bg.Output);
+                    Assert.True(UiThread.WaitFor(() => File.Exists(Path.Combine(dir, "altes.bg")), 20000), bg.Output + string.Join("\n", Dialogs.Seen));
+                    Assert.Contains("<- Zeit 2:", bg.Output);
+                    Assert.DoesNotContain("erwartet)", bg.Output);
+                }
+
+                string pdf = Directory.GetFiles(Priv.Get<string>(mf, "_PATH2WDUS"), "u00705*_01234_49009999.pdf").Single();
+                Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(Path.Combine(dir, "uhrenstreifen", Path.GetFileName(pdf))));
+                Assert.Equal(mf._cHelp.FlugKW(Priv.Get<string>(mf, "sFlugDatum")), Path.GetFileName(pdf).Substring(6, 2));
+
+                // the PDF holds the strip with the signatures the program computes over the
+                // strip's date and time: date, times and bird rows signed up to column 79
+                string[] text = PdfText(pdf);
+                Assert.Contains(text, l => l.Contains("Uhrenstreifen - CLUB-Abschlag v"));
+                string datumZeile = text.Single(l => l.Contains("Datum"));
+                string uhrZeile = text.Single(l => l.Contains("Uhrzeit"));
+                string datum = datumZeile.Substring(datumZeile.IndexOf(':') + 1).Trim().Substring(0, 8);
+                string uhr = uhrZeile.Substring(uhrZeile.IndexOf(':') + 1).Trim().Substring(0, 8);
+                object cs = Activator.CreateInstance(typeof(MainForm).Assembly.GetType("CysaZo.ClsChecksum"), true);
+                object seed = Priv.Call(cs, "CRC32OfString", datum + uhr);
+                Assert.EndsWith(" " + (string)Priv.Call(cs, "GetSignatur", seed, datum), datumZeile);
+                string row = text.Single(l => l.StartsWith("001 "));
+                Assert.Matches("^001 DV-0123-24-567 +[0-9]{2}\\.[0-9]{2}\\. 11:02:13 ! +[A-Za-z]{2}$", row);
+                Assert.EndsWith((string)Priv.Call(cs, "GetSignatur", seed, Regex.Replace(row.Substring(0, row.Length - 2), "\\s+", "")), row);
+                Assert.Contains(text, l => l.Contains("Abschlagzeit") && Regex.IsMatch(l, " [A-Za-z]{2}$"));
+            });
+        }
+
+        /// <summary>
+        /// A module window of club 007 05 shown behind the licence check, its radio clock (the
+        /// stand-in) found by the program's search and its device port opened by PortOpenCom, as
+        /// the port dialog frmModSelCom does; the job gets the window, the device's port pair,
+        /// a fresh settings folder and the caller's exchange folder.
+        /// </summary>
+        private static void WithModule(Action<MainForm, PortPair, string, string> job)
+        {
+            string app = StartTests.NewAppData();
+            string dir = Path.Combine(app, "wineltav");
+            using (var fu = new PortPair("funkuhr"))
+            using (var mc = new PortPair("adapter"))
+            using (StubProcess.Python("funkuhr.py", fu.Device))
+            {
+                MainForm mf = AbschlagTests.ModuleBehindLicence(mc.Program, dir);
+                try
+                {
+                    UiThread.Run(() =>
+                    {
+                        mf._cCom._aAvailablePorts = new[] { fu.Program };
+                        Priv.Call(mf, "SucheFunkuhr", false);
+                        Assert.True(mf._cUhr.fuGueltig);
+                        mf.PortOpenCom();
+                    });
+                    job(mf, mc, app, dir);
+                }
+                finally
+                {
+                    UiThread.Run(() =>
+                    {
+                        mf.PortOpenCom();
+                        mf.Dispose();
+                    });
+                }
             }
         }
 
-        public void Dispose()
+        /// <summary>The PDF's text lines as laid out on the page (pdftotext, poppler-utils).</summary>
+        private static string[] PdfText(string pdf)
         {
-            if (!socat.HasExited)
-            {
-                socat.Kill();
-            }
-            socat.WaitForExit();
+            var p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text.Split('\n').Select(l => l.TrimEnd()).ToArray();
         }
     }
 }
