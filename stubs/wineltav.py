@@ -78,6 +78,9 @@ def main():
 
     folder = os.path.abspath(args.dir)
     os.makedirs(folder, exist_ok=True)
+    for name in ("close.port", "open.port"):  # left from an earlier run, they would act at once
+        if os.path.exists(os.path.join(folder, name)):
+            os.remove(os.path.join(folder, name))
     # WinEltav's form of the arguments: each with a leading '-', spaces in the folder as '*'
     cmd = [os.path.join(HERE, "start.sh"), "-" + args.regv, "-" + args.rv, "-" + args.com,
            "-" + folder.replace(" ", "*"), "-" + args.mode, "-" + args.fu]
