@@ -4,7 +4,8 @@
 side of the exchanges with CysaZo and computes every byte it sends from its own data (a small
 JSON file, see below) and from the time CysaZo sends it. Nothing is a recorded dump.
 
-usage: bediengeraet.py PORT DATA.json [--mode abschlag] [--key SECONDS|stdin]
+usage: bediengeraet.py PORT DATA.json [--mode abschlag|einsatz] [--key SECONDS|stdin]
+                      [--liste TITEL]
 PORT is the stand-in's end of a port pair made by
   socat pty,raw,echo=0,link=/dev/ttyUSB30 pty,raw,echo=0,link=/tmp/bg
 (CysaZo opens /dev/ttyUSB30). Start the stand-in when the port is open in CysaZo: that is the
@@ -17,6 +18,15 @@ Modes (one function per exchange, listed in EXCHANGES):
             85 SS MI HH DD MO YY 0D CK 84 set the device clock; then the strip: '@' alone,
             body chunks, 0x90 alone; then the read commands F4 F5 FF FA F9 F7 FD F3, each
             answered with <command byte><ASCII payload>04.
+  einsatz   the device prints a list in CysaZo's mode Einsatzliste (exchange B of notes B
+            section 2.1): announce (new device 1B 8D, old device 8D alone); ESA init -> A5;
+            AR status -> 94; ESA status frame; the breeder presses print (--key) -> the list
+            titled --liste (default Einsatzliste; e.g. Ankunftsliste for another list) of the
+            birds set, computed from the data. New device: '@' with the first lines in one chunk,
+            lines CR LF, the rows signed, then 0x90 alone (the list ends 0D 0A 90). Old device
+            ("altes_bg": true): '@' followed at once by the date line, the title in line 5, rows
+            "001 ...", "gesetzte Tauben: n", ending 20 2D 0C with no 0x90 (CysaZo ends on its
+            silence timeout).
 
 Data file (JSON), the device's memory:
   regv, rv, verein, mitglied  breeder number, 3+2+2+3 digits ("007", "05", "01", "234")
@@ -25,6 +35,7 @@ Data file (JSON), the device's memory:
   transponder     8 characters (reported with the version)
   version         firmware, "BRD2.0" is the one CysaZo accepts
   auflassort      release place
+  altes_bg        true: an old device (only its Einsatzliste is played here)
   signiert        true: the strip carries signatures (2 letters at the end of the signed lines)
   anschlag        basketing time "HH:MM:SS" on the day before the flight (default 19:00:00)
 The flight day is the day of the knock-off, or the day before when a bird arrived later in the
@@ -61,6 +72,7 @@ FRAMES = {0x8D: (6, "init"), 0x8C: (5, "status"), 0x85: (10, "zeit")}
 COMMANDS = (0xF4, 0xF5, 0xFF, 0xFA, 0xF9, 0xF7, 0xFD, 0xF3)
 for _c in COMMANDS:
     FRAMES[_c] = (1, "cmd")
+FRAMES[0x94] = (34, "esa-status")  # 94 "1100//   TCA106 V1.0.6  00000106" 84
 FRAME_END = 0x84
 BERLIN = ZoneInfo("Europe/Berlin")
 
@@ -134,6 +146,7 @@ class Geraet:
         self.version = data.get("version", "BRD2.0")
         self.ort = data["auflassort"]
         self.signiert = data.get("signiert", False)
+        self.altes_bg = data.get("altes_bg", False)
         self.anschlag_zeit = data.get("anschlag", "19:00:00")
         self.tauben = data["tauben"]
         self.key = hashlib.sha256((self.sn + self.transponder).encode()).digest()
@@ -205,6 +218,43 @@ class Geraet:
             zeilen.append(self.signiert_zeile(zeile.ljust(62) + t.get("status", "!")))
         zeilen += ["", "-" * 62, ""]
         return zeilen
+
+    def einsatzliste(self, titel):
+        """The printed entry list of the birds set (text after '@'), as CysaZo reads it: new
+        device CreateEinsatzPdf (notes C 1 C1), old device CreateAltesBgSignatur and
+        CreateEinsatzPdfAltesBg (C2)."""
+        jetzt = datetime.datetime.now(BERLIN)
+        if self.altes_bg:
+            zeilen = [
+                "  Datum......: " + jetzt.strftime("%d.%m.%y"),
+                "  BG-Nr.: " + self.sn.ljust(12) + "Uhrzeit: " + jetzt.strftime("%H:%M:%S"),
+                "  Name: " + self.name.ljust(40) + "ZNr: 0" + self.znr().replace(" ", ""),
+                "  Auflassort: " + self.ort,
+                "",
+                "  " + titel + " vom " + jetzt.strftime("%d.%m.%y"),
+                "",
+                "  Nr. Ring            Chip",
+                "  " + "-" * 30,
+                "",
+            ]
+            zeilen += ["%03d %-16s%-8s" % (nr, t["ring"], t["chip"]) for nr, t in enumerate(self.tauben, 1)]
+            return zeilen + ["", "  gesetzte Tauben: %d" % len(self.tauben), ""]
+        signiert = lambda text: text.ljust(76) + self.signatur(text)
+        zeilen = [
+            "",
+            titel,
+            "Datum   : " + jetzt.strftime("%d.%m.%y"),
+            "Uhrzeit : " + jetzt.strftime("%H:%M:%S"),
+            signiert("Code-Nr.: " + self.znr() + "  " + self.sn + "/" + self.transponder),
+            "Name    : " + self.name,
+            "Ser.-Nr.: " + self.sn,
+            "Auflassort: " + self.ort,
+            "Version : " + self.version,
+            "",
+            "Nr.  Ring            Chip",
+        ]
+        zeilen += [signiert("%04d %-16s%-8s" % (nr, t["ring"], t["chip"])) for nr, t in enumerate(self.tauben, 1)]
+        return zeilen + ["", "Anzahl eingesetzter Tauben: %d" % len(self.tauben), ""]
 
     def antwort(self, cmd):
         """ASCII payload of the answer to a read command (notes C 2.1, read phase)."""
@@ -286,7 +336,35 @@ def exchange_abschlag(port, bg, args):
             return True
 
 
-EXCHANGES = {"abschlag": exchange_abschlag}
+def exchange_einsatz(port, bg, args):
+    port.send(b"\x8d" if bg.altes_bg else b"\x1b\x8d", "Anmeldung (%s BG)" % ("altes" if bg.altes_bg else "neues"))
+    if port.expect("init", first=0x31) is None:
+        return False
+    log("<- ESA-Init")
+    time.sleep(0.1)
+    port.send(b"\xa5", "Init ok")
+    port.expect("status")
+    log("<- AR-Status")
+    time.sleep(0.1)
+    port.send(b"\x94", "Status")
+    port.expect("esa-status")
+    log("<- ESA-Status")
+    log("Taste: Liste drucken")
+    taste(args)
+    zeilen = [z + "\r\n" for z in bg.einsatzliste(args.liste)]
+    # the start: '@' and the date line (old device), '@', CR LF and the title (new device)
+    n = 1 if bg.altes_bg else 2
+    stuecke = ["@" + "".join(zeilen[:n])] + ["".join(zeilen[i:i + 3]) for i in range(n, len(zeilen), 3)]
+    if bg.altes_bg:
+        stuecke[-1] += " -\x0c"  # ends 20 2D 0C, no 0x90: CysaZo ends on its silence timeout
+    for stueck in stuecke:
+        port.send(stueck.encode("ascii"), args.liste)
+    if not bg.altes_bg:
+        port.send(b"\x90", args.liste + " Ende")
+    return True
+
+
+EXCHANGES = {"abschlag": exchange_abschlag, "einsatz": exchange_einsatz}
 
 
 def main():
@@ -295,6 +373,7 @@ def main():
     ap.add_argument("data")
     ap.add_argument("--mode", choices=sorted(EXCHANGES), default="abschlag")
     ap.add_argument("--key", default="3", help="seconds until the breeder presses the key, or stdin")
+    ap.add_argument("--liste", default="Einsatzliste", help="title of the list the device prints (mode einsatz)")
     args = ap.parse_args()
     with open(args.data, encoding="utf-8") as f:
         bg = Geraet(json.load(f))
