@@ -921,6 +921,7 @@ namespace CysaZo
 		            	cEinsatz.mcserno = xEle.Element("mc").Value;
 		            	cEinsatz.erste_taube = xEle.Element("erste").Value;
 		            	cEinsatz.mctyp = xEle.Element("mctyp").Value;
+		            	cEinsatz.aort = xEle.Element("ort").Value;
 		            	
 		            	int tmpTauben = 0;
 		            	// An anz value that does not parse counts as 0.

@@ -166,10 +166,10 @@ namespace CysaZo
                     sZNr = string.Format("{0} {1} {2} {3}", sPrintZnr.Substring(0, 3), sPrintZnr.Substring(3, 2), sPrintZnr.Substring(5, 2), sPrintZnr.Substring(7));
                 }
 
-                // An unknown ZNr is added as an MC entry. A known ZNr with a new first pigeon is
-                // added again as a BG entry. Otherwise the entry with the same ZNr and serial
-                // number is overwritten and marked BG. If no entry matches both, the list stays as
-                // it is, but the PDF is still written.
+                // An unknown ZNr, or a known ZNr with a new first pigeon, is added as a BG entry.
+                // Otherwise the entry with the same ZNr and serial number is overwritten and
+                // marked BG. If no entry matches both, the list stays as it is, but the PDF is
+                // still written.
                 if (!listEinsatz.Exists(x => x.znr == sZNr))
                 {
                     // fill List
@@ -180,7 +180,7 @@ namespace CysaZo
                     newEin.anzahl_tauben = iAnzTaube;
                     newEin.erste_taube = sErsteTaube;
                     newEin.aort = sPrintAufOrt;
-                    newEin.mctyp = "MC";
+                    newEin.mctyp = "BG";
                     // add new Einsatz
                     listEinsatz.Add(newEin);
                     // show in list (only MyClocks)
