@@ -174,4 +174,23 @@ namespace CysaZo.Tests
             }
         }
     }
+
+    /// <summary>
+    /// SerialHost's pump, started once for the test process, raises DataReceived for the serial
+    /// ports of the open forms, as the launcher does for the program (a second pump would raise
+    /// every event twice).
+    /// </summary>
+    public static class SerialPump
+    {
+        private static readonly Lazy<bool> started = new Lazy<bool>(() =>
+        {
+            new SerialHost.SerialEventPump().Start();
+            return true;
+        });
+
+        public static void Start()
+        {
+            _ = started.Value;
+        }
+    }
 }
