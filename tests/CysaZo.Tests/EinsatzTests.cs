@@ -35,8 +35,10 @@ namespace CysaZo.Tests
                     UiThread.Run(() =>
                     {
                         Assert.True(mf._bDoEinsatzListe);
-                        // the user's list timeout (Timeout Einsatzliste) ends the old device's list
+                        // the user's list timeout (Timeout Einsatzliste) ends the old device's list;
+                        // no printouts (Anzahl Ausdrucke 0): the test needs no printer
                         Priv.Set(mf, "iTimerEinsatz", 1000);
+                        Priv.Set(mf, "iPrintCopies", 0);
                         mf._bHasComPorts = true;
                         mf.PortOpenCom();
                     });
