@@ -1037,7 +1037,7 @@ namespace CysaZo
 			Font printFont = this.rtfEinsatzInfoPrint.Font;
 			float lineHeight = printFont.GetHeight(e.Graphics);
 			int linesPerPage = Math.Max(1, (int)(e.MarginBounds.Height / lineHeight));
-			string[] lines = stringToPrint.Replace("\r\n", "\n").Split('\n');
+			string[] lines = stringToPrint.Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
 			SolidBrush myBrush = new SolidBrush(Color.Black);
 			int first = iPrintPage * linesPerPage;
 			for (int i = first; i < lines.Length && i < first + linesPerPage; i++)

@@ -169,6 +169,19 @@ namespace CysaZo.Tests
                 string druck = Priv.Get<RichTextBox>(mf, "rtfEinsatzInfoPrint").Text;
                 Assert.Contains("Einsatztag: " + gestern.ToString("dd.MM.yyyy"), druck);
                 Assert.Contains("03 555     4711000999", druck);
+                // printed as btnPrintEinsatzInfo does: a page that holds the text takes all of it
+                Priv.Set(mf, "stringToPrint", druck);
+                Priv.Set(mf, "iPrintPage", 0);
+                using (var bild = new System.Drawing.Bitmap(800, 1200))
+                using (var g = System.Drawing.Graphics.FromImage(bild))
+                {
+                    int zeilenDruck = druck.TrimEnd('\n').Split('\n').Length;
+                    float hoehe = Priv.Get<RichTextBox>(mf, "rtfEinsatzInfoPrint").Font.GetHeight(g);
+                    var rand = new System.Drawing.Rectangle(50, 50, 700, (int)Math.Ceiling(hoehe * zeilenDruck));
+                    var seite = new System.Drawing.Printing.PrintPageEventArgs(g, rand, new System.Drawing.Rectangle(0, 0, 800, 1200), new System.Drawing.Printing.PageSettings());
+                    Priv.Call(mf, "DocumentToPrint_PrintPageEinsatzInfo", null, seite);
+                    Assert.False(seite.HasMorePages);
+                }
                 Assert.Equal(new[] { "Kassel" }, Eintraege(mf, gestern).Select(e => (string)e.Element("ort")));
                 Assert.Equal(3, Eintraege(mf, heute).Count());
                 mf.Dispose();
