@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using PdfSharp.Pdf.IO;
@@ -27,7 +25,7 @@ namespace CysaZo.Tests
         public void Einsatzliste_NewAndOldDeviceOfTwoClubs_PdfsAndOverviewOfTheDay()
         {
             string app = StartTests.NewAppData();
-            using (var paar = new Paar())
+            using (var paar = new PortPair("einsatz"))
             {
                 MainForm mf = Shown(Einsatz(Path.Combine(app, "wineltav"), paar.Program));
                 try
@@ -258,14 +256,14 @@ namespace CysaZo.Tests
             };
         }
 
-        /// <summary>An old device's list: date, serial number and time, name and ZNr, title in line 5.</summary>
+        /// <summary>An old device's list: date, serial number and time, name and code number, title in line 5.</summary>
         private static string[] AlteListe(string titel, string verein, string mitglied)
         {
             return new[]
             {
-                "  Datum......: 13.12.26", "  BG-Nr.: 4711000789  Uhrzeit: 11:30:05",
-                "  Name: " + "Max Mustermann".PadRight(40) + "ZNr: 000705" + verein + mitglied,
-                "  Auflassort: Hannover", "", "  " + titel + " vom 13.12.26", "", "  Nr. Ring            Chip",
+                "  Datum       : 13.12.26", "  Seriennummer: 4711000789  Uhrzeit: 11:30:05",
+                "  Name: " + "Max Mustermann".PadRight(40) + "Code-Nummer: 000705" + verein + mitglied,
+                "  Auflassort  : Hannover", "", "  " + titel + " vom 13.12.26", "", "  Nr. Ring            Chip",
                 "  " + new string('-', 30), "",
                 "001 DV-0123-24-567   04A1B2C3", "002 DV-0123-24-1204  04A1B2D7", "003 DV-0456-23-88    04A1C011",
                 "", "  gesetzte Tauben: 3", "",
@@ -301,30 +299,11 @@ namespace CysaZo.Tests
         }
 
         /// <summary>Plugs a device in: the stand-in plays its list (mode einsatz) and ends.</summary>
-        private static void Geraet(Paar paar, string daten)
+        private static void Geraet(PortPair paar, string daten)
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "CysaZo.csproj")))
+            using (var bg = StubProcess.Python("bediengeraet.py", paar.Device, daten, "--mode", "einsatz", "--key", "0.5"))
             {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            var psi = new ProcessStartInfo("python3", string.Join(" ", new[] { Path.Combine(root, "stubs", "bediengeraet.py"),
-                paar.Device, daten, "--mode", "einsatz", "--key", "0.5" }.Select(a => "\"" + a + "\"")))
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            using (Process p = Process.Start(psi))
-            {
-                var output = p.StandardOutput.ReadToEndAsync();
-                var error = p.StandardError.ReadToEndAsync();
-                bool done = UiThread.WaitFor(() => p.HasExited, 30000);
-                if (!done)
-                {
-                    p.Kill();
-                }
-                Check(done && p.ExitCode == 0, output.Result + error.Result + string.Join("\n", Dialogs.Seen));
+                Check(bg.WaitForExit(30000) && bg.Output.Contains("bg: fertig"), bg.Output + string.Join("\n", Dialogs.Seen));
             }
         }
 
@@ -333,34 +312,6 @@ namespace CysaZo.Tests
             if (!ok)
             {
                 Assert.Fail(why);
-            }
-        }
-
-        /// <summary>A serial port pair (socat): the program opens Program, the stand-in Device.</summary>
-        private sealed class Paar : IDisposable
-        {
-            public readonly string Program;
-            public readonly string Device;
-            private readonly Process socat;
-
-            public Paar()
-            {
-                Program = Path.Combine(Path.GetTempPath(), "cysazoein" + Guid.NewGuid().ToString("N"));
-                Device = Program + "stub";
-                socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + Program + " pty,raw,echo=0,link=" + Device) { UseShellExecute = false });
-                for (int i = 0; i < 100 && !(File.Exists(Program) && File.Exists(Device)); i++)
-                {
-                    Thread.Sleep(50);
-                }
-            }
-
-            public void Dispose()
-            {
-                if (!socat.HasExited)
-                {
-                    socat.Kill();
-                }
-                socat.Dispose();
             }
         }
     }

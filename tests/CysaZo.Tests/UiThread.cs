@@ -4,10 +4,11 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Xunit;
 
-// The tests share process-wide state (XDG_CONFIG_HOME, CYSAZO_STUB_LOG, the UI thread): one
-// test at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+// The tests share one WinForms thread, the process environment (XDG_CONFIG_HOME,
+// CYSAZO_STUB_LOG) and the serial event pump: they run one after the other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace CysaZo.Tests
 {
