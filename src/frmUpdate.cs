@@ -145,13 +145,8 @@ namespace CysaZo
                                 mainForm._cGAI._asProduct + " herunterladen.",
                     "Wenn Sie das Update installieren möchten, beenden Sie bitte vorher ",
                     mainForm._cGAI._asProduct, "."), "INFORMATION", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                // Any failure to launch the browser ends in the up1002 message. Mono (6.8) never
-                // hands an address to its opener, so there xdg-open is called by name.
-                string sUrl = mainForm._cNet._sHttp + "solroza.example/solroza-produkte/klub-abschlag-die-neue-innovation-in-der-einsatzstelle/";
-                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-                    Process.Start(sUrl);
-                else
-                    Process.Start("xdg-open", "\"" + sUrl + "\"");
+                // Any failure to launch the browser ends in the up1002 message.
+                MainForm.OpenWithShell(mainForm._cNet._sHttp + "solroza.example/solroza-produkte/klub-abschlag-die-neue-innovation-in-der-einsatzstelle/");
             }
             catch (Exception)
             {
