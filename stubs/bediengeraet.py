@@ -345,10 +345,12 @@ def exchange_abschlag(port, bg, args):
             return True
 
 
-def exchange_einsatz(port, bg, args):
-    port.send(b"\x8d" if bg.altes_bg else b"\x1b\x8d", "Anmeldung (%s BG)" % ("altes" if bg.altes_bg else "neues"))
+def esa_anmeldung(port, anmeldung, text):
+    """Announce, then the ESA init and status exchange of exchanges B and C; returns CysaZo's ESA
+    status frame, or None when no init came."""
+    port.send(anmeldung, text)
     if port.expect("init", first=0x31) is None:
-        return False
+        return None
     log("<- ESA-Init")
     time.sleep(0.1)
     port.send(b"\xa5", "Init ok")
@@ -356,7 +358,13 @@ def exchange_einsatz(port, bg, args):
     log("<- AR-Status")
     time.sleep(0.1)
     port.send(b"\x94", "Status")
-    port.expect("esa-status")
+    return port.expect("esa-status")
+
+
+def exchange_einsatz(port, bg, args):
+    anmeldung = b"\x8d" if bg.altes_bg else b"\x1b\x8d"
+    if esa_anmeldung(port, anmeldung, "Anmeldung (%s BG)" % ("altes" if bg.altes_bg else "neues")) is None:
+        return False
     log("<- ESA-Status")
     log("Taste: Liste drucken")
     taste(args)
@@ -414,17 +422,10 @@ def streifen_alt(bg):
 
 
 def exchange_altes_bg(port, bg, args):
-    port.send(b"\x3f\x8d", "Anmeldung (altes BG)")
-    if port.expect("init", first=0x31) is None:
+    status = esa_anmeldung(port, b"\x3f\x8d", "Anmeldung (altes BG)")
+    if status is None:
         return False
-    log("<- ESA-Init")
-    time.sleep(0.1)
-    port.send(b"\xa5", "Init ok")
-    port.expect("status")
-    log("<- AR-Status")
-    time.sleep(0.1)
-    port.send(b"\x94", "Status")
-    log("<- ESA-Status", port.expect("esa-status")[1:-1].decode("ascii"))
+    log("<- ESA-Status", status[1:-1].decode("ascii"))
     taste(args)
     # CysaZo asks for the time once it has 11 bytes since its init (A5, 94 sent) holding 90 8C 86
     # from the fifth byte on
