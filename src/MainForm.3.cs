@@ -14,7 +14,7 @@ namespace CysaZo {
     using PdfSharp.Pdf.IO;
     using PdfSharp.Drawing;
     using System.Management;
-        using System.Threading;
+    using System.Threading;
 
     public partial class MainForm : Form
     {
