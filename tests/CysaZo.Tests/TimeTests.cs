@@ -19,18 +19,6 @@ namespace CysaZo.Tests
     /// </summary>
     public class TimeTests
     {
-        private static readonly string Repo = FindRepo();
-
-        private static string FindRepo()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "stubs", "funkuhr.py")))
-            {
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            }
-            return dir;
-        }
-
         /// <summary>Points the native stand-ins at a fresh log file.</summary>
         private static string NewStubLog()
         {
@@ -191,21 +179,21 @@ namespace CysaZo.Tests
         {
             StartTests.NewAppData();
             string log = NewStubLog();
-            using (var silent = new PtyPair())
-            using (var pair = new PtyPair())
+            using (var silent = new PortPair("still"))
+            using (var pair = new PortPair("funkuhr"))
+            using (var fu = StubProcess.Python("funkuhr.py", pair.Device))
             {
-                silent.Start(null);
-                pair.Start("stubs/funkuhr.py");
+                Assert.True(UiThread.WaitFor(() => fu.Output.Contains("bereit"), 5000));
                 MainForm mf = StartTests.NewModule();
                 UiThread.Run(() =>
                 {
                     // the search asks every port in turn; the first one stays silent
-                    mf._cCom._aAvailablePorts = new[] { silent.Port, pair.Port };
+                    mf._cCom._aAvailablePorts = new[] { silent.Program, pair.Program };
                     // without a time server the start takes the time from a valid radio clock
                     mf._bSntpError = true;
                     Priv.Call(mf, "SucheFunkuhr", false);
                     Assert.True(mf._bHasFunkuhr);
-                    Assert.Equal(pair.Port, mf._cUhr.comPortFunkuhr);
+                    Assert.Equal(pair.Program, mf._cUhr.comPortFunkuhr);
                     Assert.True(mf._cUhr.fuGueltig);
                     Priv.Call(mf, "pbFunkuhrInfo_MouseHover", null, EventArgs.Empty);
                     Assert.Equal("GÜLTIG", Priv.Get<Label>(mf, "lblFuZeitStatus").Text);
@@ -225,13 +213,14 @@ namespace CysaZo.Tests
         {
             StartTests.NewAppData();
             string log = NewStubLog();
-            using (var pair = new PtyPair())
+            using (var pair = new PortPair("funkuhr"))
+            using (var fu = StubProcess.Python("funkuhr.py", pair.Device, "--invalid", "--battery-low"))
             {
-                pair.Start("stubs/funkuhr.py", "--invalid", "--battery-low");
+                Assert.True(UiThread.WaitFor(() => fu.Output.Contains("bereit"), 5000));
                 MainForm mf = StartTests.NewModule();
                 UiThread.Run(() =>
                 {
-                    mf._cCom._aAvailablePorts = new[] { pair.Port };
+                    mf._cCom._aAvailablePorts = new[] { pair.Program };
                     mf._bSntpError = true;
                     Priv.Call(mf, "SucheFunkuhr", false);
                     Assert.True(mf._bHasFunkuhr);
@@ -251,64 +240,17 @@ namespace CysaZo.Tests
         {
             StartTests.NewAppData();
             string log = NewStubLog();
-            using (var pair = new PtyPair())
+            using (var pair = new PortPair("still"))
             {
-                pair.Start(null);
                 MainForm mf = StartTests.NewModule();
                 UiThread.Run(() =>
                 {
                     mf._bHasFunkuhr = true;
-                    mf._cUhr.comPortFunkuhr = pair.Port;
+                    mf._cUhr.comPortFunkuhr = pair.Program;
                     Assert.False(mf.CheckSystemZeit(true));
                     mf.Dispose();
                 });
                 Assert.Empty(LocalTimesSet(log));
-            }
-        }
-
-        /// <summary>
-        /// A socat pty pair in a temp folder: the program opens Port, a stand-in (a script of the
-        /// repository, or none for a silent line) the other end.
-        /// </summary>
-        private sealed class PtyPair : IDisposable
-        {
-            private readonly string dir = Path.Combine(Path.GetTempPath(), "cysazo-pty-" + Guid.NewGuid().ToString("N"));
-            private Process socat, standIn;
-
-            public string Port => Path.Combine(dir, "port");
-
-            public void Start(string script, params string[] args)
-            {
-                Directory.CreateDirectory(dir);
-                string other = Path.Combine(dir, "stand-in");
-                socat = Run("socat", "pty,raw,echo=0,link=" + Port + " pty,raw,echo=0,link=" + other);
-                Assert.True(UiThread.WaitFor(() => File.Exists(Port) && File.Exists(other), 5000), "socat made no pty pair");
-                if (script != null)
-                {
-                    standIn = Run("python3", Path.Combine(Repo, script) + " " + other + " " + string.Join(" ", args));
-                    Assert.Contains("bereit", standIn.StandardOutput.ReadLine());
-                }
-            }
-
-            /// <summary>Without the test host's serial preload library, which is the program's.</summary>
-            private static Process Run(string file, string args)
-            {
-                var psi = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true };
-                psi.EnvironmentVariables.Remove("LD_PRELOAD");
-                return Process.Start(psi);
-            }
-
-            public void Dispose()
-            {
-                foreach (Process p in new[] { standIn, socat })
-                {
-                    if (p != null && !p.HasExited)
-                    {
-                        p.Kill();
-                        p.WaitForExit(2000);
-                    }
-                }
-                Directory.Delete(dir, true);
             }
         }
     }
