@@ -212,6 +212,8 @@ namespace CysaZo.Tests
                 {
                     UiThread.Run(() =>
                     {
+                        // no printout: the tests need no printer (README "Printing" for tries)
+                        Priv.Set(mf, "iPrintCopies", 0);
                         mf._cCom._aAvailablePorts = new[] { fu.Program };
                         Priv.Call(mf, "SucheFunkuhr", false);
                         Assert.True(mf._cUhr.fuGueltig);
