@@ -25,84 +25,60 @@ namespace CysaZo.Tests
         [Fact]
         public void ClubAbschlag_SignedThenUnsignedDevice_PdfsMergedWFileLogAndOverview()
         {
-            string app = StartTests.NewAppData();
-            string stubLog = Path.Combine(app, "stubs.log");
-            Environment.SetEnvironmentVariable("CYSAZO_STUB_LOG", stubLog);
-            using (var fu = new PortPair("funkuhr"))
-            using (var mc = new PortPair("adapter"))
-            using (StubProcess.Python("funkuhr.py", fu.Device))
+            WithModule((mf, mc, app, dir) =>
             {
-                MainForm mf = ModuleBehindLicence(mc.Program, Path.Combine(app, "wineltav"));
-                try
+                string stubLog = Path.Combine(app, "stubs.log");
+                Environment.SetEnvironmentVariable("CYSAZO_STUB_LOG", stubLog);
+                string signed = ReadDevice(mf, mc, WriteDevice(app, "4711000123", true));
+                string unsigned = ReadDevice(mf, mc, WriteDevice(app, "4711000456", false));
+
+                // the device got two time frames each from the radio clock's time
+                foreach (string output in new[] { signed, unsigned })
                 {
-                    UiThread.Run(() =>
-                    {
-                        // no printout: the tests need no printer (README "Printing" for tries)
-                        Priv.Set(mf, "iPrintCopies", 0);
-                        mf._cCom._aAvailablePorts = new[] { fu.Program };
-                        Priv.Call(mf, "SucheFunkuhr", false);
-                        Assert.True(mf._cUhr.fuGueltig);
-                        mf.PortOpenCom();
-                    });
-                    string signed = ReadDevice(mf, mc, WriteDevice(app, "4711000123", true));
-                    string unsigned = ReadDevice(mf, mc, WriteDevice(app, "4711000456", false));
-
-                    // the device got two time frames each from the radio clock's time
-                    foreach (string output in new[] { signed, unsigned })
-                    {
-                        Assert.Contains("<- Zeit 2:", output);
-                        Assert.DoesNotContain("erwartet)", output);
-                    }
-                    Assert.Contains("kernel32 SetLocalTime", File.ReadAllText(stubLog));
-
-                    string wd = Priv.Get<string>(mf, "_PATH2WD");
-                    string sn = Priv.Get<string>(mf, "_PATH2WDSN");
-                    string us = Priv.Get<string>(mf, "_PATH2WDUS");
-                    string wFile = Directory.GetFiles(wd, "w00705*_01234.d00").Single();
-                    string kw = Path.GetFileName(wFile).Substring(6, 2);
-                    Assert.True(File.Exists(Path.Combine(us, "u00705" + kw + "_01234_4711000123.pdf")));
-                    // an unsigned strip gives no week: its PDF is named before the week is asked
-                    Assert.True(File.Exists(Path.Combine(us, "u00705XX_01234_4711000456.pdf")));
-                    foreach (string pdf in Directory.GetFiles(us, "u00705*.pdf"))
-                    {
-                        Assert.Equal(1, PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount);
-                    }
-
-                    string[] signedLines = File.ReadAllLines(Path.Combine(sn, Path.GetFileNameWithoutExtension(wFile) + "_4711000123.d00"));
-                    string[] unsignedLines = File.ReadAllLines(Path.Combine(sn, Path.GetFileNameWithoutExtension(wFile) + "_4711000456.d00"));
-                    Assert.Equal(2, signedLines.Count(l => l.StartsWith("3")));
-                    Assert.DoesNotContain(unsignedLines.Skip(1), l => l.StartsWith("3") || l.StartsWith("**"));
-
-                    string[] merged = File.ReadAllLines(wFile);
-                    Assert.StartsWith("** Erstellt mit SOLROZA-Clubabschlag", merged[0]);
-                    Assert.Equal("101234002" + "Max Mustermann".PadRight(20) + new string('0', 16), merged[1]);
-                    Assert.Equal(new[] { "2012341", "2012342" }, merged.Where(l => l.StartsWith("2")).Select(l => l.Substring(0, 7)));
-                    Assert.Contains(merged, l => l.StartsWith("301234D 2401230567") && l.Contains("04A1B2C3FF*0001;DV-0123-24-567;"));
-                    Assert.Contains(merged, l => l.StartsWith("301234D 2401231204") && l.EndsWith(";V"));
-                    Assert.Equal(3, merged.Skip(1).Count(l => l.StartsWith("**")));
-
-                    string bgLog = File.ReadAllText(Path.Combine(Priv.Get<string>(mf, "_LOGPATH"), "bg.log"));
-                    Assert.StartsWith("bg.log: Erstellt am", bgLog);
-                    Assert.Contains("4711000123;", bgLog);
-                    Assert.Contains("4711000456;", bgLog);
-
-                    UiThread.Run(() =>
-                    {
-                        var rows = Priv.Get<ListView>(mf, "lvInfo").Items.Cast<ListViewItem>().ToList();
-                        Assert.Equal(new[] { "4711000123", "4711000456" }, rows.Select(r => r.SubItems[3].Text).OrderBy(s => s));
-                        Assert.All(rows, r => Assert.Equal(new[] { "Hannover", "Max Mustermann", "007 05 01 234" },
-                            new[] { r.SubItems[2].Text, r.SubItems[4].Text, r.SubItems[5].Text }));
-                    });
+                    Assert.Contains("<- Zeit 2:", output);
+                    Assert.DoesNotContain("erwartet)", output);
                 }
-                finally
+                Assert.Contains("kernel32 SetLocalTime", File.ReadAllText(stubLog));
+
+                string wd = Priv.Get<string>(mf, "_PATH2WD");
+                string sn = Priv.Get<string>(mf, "_PATH2WDSN");
+                string us = Priv.Get<string>(mf, "_PATH2WDUS");
+                string wFile = Directory.GetFiles(wd, "w00705*_01234.d00").Single();
+                string kw = Path.GetFileName(wFile).Substring(6, 2);
+                Assert.True(File.Exists(Path.Combine(us, "u00705" + kw + "_01234_4711000123.pdf")));
+                // an unsigned strip gives no week: its PDF is named before the week is asked
+                Assert.True(File.Exists(Path.Combine(us, "u00705XX_01234_4711000456.pdf")));
+                foreach (string pdf in Directory.GetFiles(us, "u00705*.pdf"))
                 {
-                    UiThread.Run(() =>
-                    {
-                        mf.PortOpenCom();
-                        mf.Dispose();
-                    });
+                    Assert.Equal(1, PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount);
                 }
-            }
+
+                string[] signedLines = File.ReadAllLines(Path.Combine(sn, Path.GetFileNameWithoutExtension(wFile) + "_4711000123.d00"));
+                string[] unsignedLines = File.ReadAllLines(Path.Combine(sn, Path.GetFileNameWithoutExtension(wFile) + "_4711000456.d00"));
+                Assert.Equal(2, signedLines.Count(l => l.StartsWith("3")));
+                Assert.DoesNotContain(unsignedLines.Skip(1), l => l.StartsWith("3") || l.StartsWith("**"));
+
+                string[] merged = File.ReadAllLines(wFile);
+                Assert.StartsWith("** Erstellt mit SOLROZA-Clubabschlag", merged[0]);
+                Assert.Equal("101234002" + "Max Mustermann".PadRight(20) + new string('0', 16), merged[1]);
+                Assert.Equal(new[] { "2012341", "2012342" }, merged.Where(l => l.StartsWith("2")).Select(l => l.Substring(0, 7)));
+                Assert.Contains(merged, l => l.StartsWith("301234D 2401230567") && l.Contains("04A1B2C3FF*0001;DV-0123-24-567;"));
+                Assert.Contains(merged, l => l.StartsWith("301234D 2401231204") && l.EndsWith(";V"));
+                Assert.Equal(3, merged.Skip(1).Count(l => l.StartsWith("**")));
+
+                string bgLog = File.ReadAllText(Path.Combine(Priv.Get<string>(mf, "_LOGPATH"), "bg.log"));
+                Assert.StartsWith("bg.log: Erstellt am", bgLog);
+                Assert.Contains("4711000123;", bgLog);
+                Assert.Contains("4711000456;", bgLog);
+
+                UiThread.Run(() =>
+                {
+                    var rows = Priv.Get<ListView>(mf, "lvInfo").Items.Cast<ListViewItem>().ToList();
+                    Assert.Equal(new[] { "4711000123", "4711000456" }, rows.Select(r => r.SubItems[3].Text).OrderBy(s => s));
+                    Assert.All(rows, r => Assert.Equal(new[] { "Hannover", "Max Mustermann", "007 05 01 234" },
+                        new[] { r.SubItems[2].Text, r.SubItems[4].Text, r.SubItems[5].Text }));
+                });
+            });
         }
 
         /// <summary>
@@ -335,6 +311,45 @@ namespace CysaZo.Tests
                 mf._bHasComPorts = true;
             });
             return mf;
+        }
+
+        /// <summary>
+        /// A module window of club 007 05 shown behind the licence check, its radio clock (the
+        /// stand-in) found by the program's search and its device port opened by PortOpenCom, as
+        /// the port dialog frmModSelCom does; the job gets the window, the device's port pair,
+        /// a fresh settings folder and the caller's exchange folder.
+        /// </summary>
+        internal static void WithModule(Action<MainForm, PortPair, string, string> job)
+        {
+            string app = StartTests.NewAppData();
+            string dir = Path.Combine(app, "wineltav");
+            using (var fu = new PortPair("funkuhr"))
+            using (var mc = new PortPair("adapter"))
+            using (StubProcess.Python("funkuhr.py", fu.Device))
+            {
+                MainForm mf = AbschlagTests.ModuleBehindLicence(mc.Program, dir);
+                try
+                {
+                    UiThread.Run(() =>
+                    {
+                        // no printout: the tests need no printer (README "Printing" for tries)
+                        Priv.Set(mf, "iPrintCopies", 0);
+                        mf._cCom._aAvailablePorts = new[] { fu.Program };
+                        Priv.Call(mf, "SucheFunkuhr", false);
+                        Assert.True(mf._cUhr.fuGueltig);
+                        mf.PortOpenCom();
+                    });
+                    job(mf, mc, app, dir);
+                }
+                finally
+                {
+                    UiThread.Run(() =>
+                    {
+                        mf.PortOpenCom();
+                        mf.Dispose();
+                    });
+                }
+            }
         }
 
         /// <summary>

@@ -129,7 +129,7 @@ namespace CysaZo.Tests
         [Fact]
         public void NewDevice_WFileStripPdfAndOrgFileForTheCaller()
         {
-            WithModule((mf, mc, app, dir) =>
+            AbschlagTests.WithModule((mf, mc, app, dir) =>
             {
                 AbschlagTests.ReadDevice(mf, mc, AbschlagTests.WriteDevice(app, "4711000123", true));
 
@@ -156,7 +156,7 @@ namespace CysaZo.Tests
         [Fact]
         public void OldDevice_SignedStripPdfAndMarkerFileForTheCaller()
         {
-            WithModule((mf, mc, app, dir) =>
+            AbschlagTests.WithModule((mf, mc, app, dir) =>
             {
                 string data = Path.Combine(app, "alt.json");
                 File.WriteAllText(data, "{\"regv\": \"007\", \"rv\": \"05\", \"verein\": \"01\", \"mitglied\": \"234\","
@@ -191,45 +191,6 @@ namespace CysaZo.Tests
                 Assert.EndsWith((string)Priv.Call(cs, "GetSignatur", seed, Regex.Replace(row.Substring(0, row.Length - 2), "\\s+", "")), row);
                 Assert.Contains(text, l => l.Contains("Abschlagzeit") && Regex.IsMatch(l, " [A-Za-z]{2}$"));
             });
-        }
-
-        /// <summary>
-        /// A module window of club 007 05 shown behind the licence check, its radio clock (the
-        /// stand-in) found by the program's search and its device port opened by PortOpenCom, as
-        /// the port dialog frmModSelCom does; the job gets the window, the device's port pair,
-        /// a fresh settings folder and the caller's exchange folder.
-        /// </summary>
-        private static void WithModule(Action<MainForm, PortPair, string, string> job)
-        {
-            string app = StartTests.NewAppData();
-            string dir = Path.Combine(app, "wineltav");
-            using (var fu = new PortPair("funkuhr"))
-            using (var mc = new PortPair("adapter"))
-            using (StubProcess.Python("funkuhr.py", fu.Device))
-            {
-                MainForm mf = AbschlagTests.ModuleBehindLicence(mc.Program, dir);
-                try
-                {
-                    UiThread.Run(() =>
-                    {
-                        // no printout: the tests need no printer (README "Printing" for tries)
-                        Priv.Set(mf, "iPrintCopies", 0);
-                        mf._cCom._aAvailablePorts = new[] { fu.Program };
-                        Priv.Call(mf, "SucheFunkuhr", false);
-                        Assert.True(mf._cUhr.fuGueltig);
-                        mf.PortOpenCom();
-                    });
-                    job(mf, mc, app, dir);
-                }
-                finally
-                {
-                    UiThread.Run(() =>
-                    {
-                        mf.PortOpenCom();
-                        mf.Dispose();
-                    });
-                }
-            }
         }
 
         /// <summary>The PDF's text lines as laid out on the page (pdftotext, poppler-utils).</summary>
