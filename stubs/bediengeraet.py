@@ -77,7 +77,8 @@ import tty
 from zoneinfo import ZoneInfo
 
 # Frames CysaZo sends, by first byte: (length, name). Single command bytes have length 1.
-FRAMES = {0x8D: (6, "init"), 0x8C: (5, "status"), 0x85: (10, "zeit")}
+# The ESA status frame of exchanges B and C: 94, "1100//   TCA106 V1.0.6  00000106", 84.
+FRAMES = {0x8D: (6, "init"), 0x8C: (5, "status"), 0x85: (10, "zeit"), 0x94: (34, "esa-status")}
 COMMANDS = (0xF4, 0xF5, 0xFF, 0xFA, 0xF9, 0xF7, 0xFD, 0xF3)
 for _c in COMMANDS:
     FRAMES[_c] = (1, "cmd")
@@ -305,6 +306,19 @@ def taste(args):
         time.sleep(float(args.key))
 
 
+def zeit_empfangen(port, bg):
+    """The two time frames that set the device clock (the second within 5 s of the first);
+    returns how many came."""
+    for n in (1, 2):
+        frame = port.expect("zeit", timeout=None if n == 1 else 5)
+        if frame is None:
+            return n - 1
+        t, ck = bg.zeit_setzen(frame)
+        empfangen = datetime.datetime.now(BERLIN).strftime("%H:%M:%S.%f")[:-3]
+        log("<- Zeit %d: %s (%s), empfangen %s" % (n, t.strftime("%d.%m.%y %H:%M:%S"), ck, empfangen))
+    return 2
+
+
 def exchange_abschlag(port, bg, args):
     port.send(b"\x1b\x8d", "Anmeldung (neues BG)")
     if port.expect("init", first=0x41) is None:
@@ -318,15 +332,7 @@ def exchange_abschlag(port, bg, args):
     log("<- AR-Status")
     time.sleep(0.1)
     port.send(b"\x86", "bereit fuer die Zeit")
-    frames = 0
-    while frames < 2:
-        frame = port.expect("zeit", timeout=None if frames == 0 else 5)
-        if frame is None:
-            break
-        t, ck = bg.zeit_setzen(frame)
-        frames += 1
-        empfangen = datetime.datetime.now(BERLIN).strftime("%H:%M:%S.%f")[:-3]
-        log("<- Zeit %d: %s (%s), empfangen %s" % (frames, t.strftime("%d.%m.%y %H:%M:%S"), ck, empfangen))
+    zeit_empfangen(port, bg)
     bg.abschlag = bg.jetzt().replace(microsecond=0)
     bg.gps = datetime.datetime.now(BERLIN).replace(microsecond=0, tzinfo=None)  # GPS receiver
     time.sleep(1)
@@ -381,11 +387,6 @@ def exchange_einsatz(port, bg, args):
     return True
 
 
-EXCHANGES = {"abschlag": exchange_abschlag, "einsatz": exchange_einsatz}
-
-
-# Exchange C: old device ("altes BG"). The ESA status frame: 94, "1100//   TCA106 V1.0.6  00000106", 84.
-FRAMES[0x94] = (34, "esa-status")
 WOCHENTAG = ("Mo", "Di", "Mi", "Do", "Fr", "Sa", "So")
 
 
@@ -432,12 +433,8 @@ def exchange_altes_bg(port, bg, args):
     vorher = 2
     frei = max(0, 4 - vorher)
     port.send(bytes(frei) + b"\x90\x8c\x86" + bytes(11 - vorher - frei - 3), "Zeitanforderung")
-    for n in (1, 2):
-        frame = port.expect("zeit", timeout=None if n == 1 else 5)
-        if frame is None:
-            return False
-        t, ck = bg.zeit_setzen(frame)
-        log("<- Zeit %d: %s (%s)" % (n, t.strftime("%d.%m.%y %H:%M:%S"), ck))
+    if zeit_empfangen(port, bg) < 2:
+        return False
     bg.abschlag = bg.jetzt().replace(microsecond=0)
     time.sleep(1)  # the breeder picks the flight
     zeilen = streifen_alt(bg)
@@ -448,7 +445,7 @@ def exchange_altes_bg(port, bg, args):
     return True
 
 
-EXCHANGES["altesbg"] = exchange_altes_bg
+EXCHANGES = {"abschlag": exchange_abschlag, "altesbg": exchange_altes_bg, "einsatz": exchange_einsatz}
 
 
 def main():

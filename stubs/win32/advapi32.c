@@ -8,10 +8,15 @@
 typedef struct { uint32_t LowPart; int32_t HighPart; } LUID;
 typedef struct { int32_t PrivilegeCount; LUID Luid; int32_t Attributes; } TOKEN_PRIVILEGES;
 
-static void log_line(const char *text, int value)
+static FILE *open_log(void)
 {
     const char *path = getenv("CYSAZO_STUB_LOG");
-    FILE *f = fopen(path && *path ? path : "/tmp/cysazo-stubs.log", "a");
+    return fopen(path && *path ? path : "/tmp/cysazo-stubs.log", "a");
+}
+
+static void log_line(const char *text, int value)
+{
+    FILE *f = open_log();
     if (f) {
         fprintf(f, "advapi32 %s %d\n", text, value);
         fclose(f);
@@ -38,8 +43,7 @@ int LookupPrivilegeValue(const uint16_t *system, const uint16_t *name, LUID *lui
     luid->LowPart = 34;
     luid->HighPart = 0;
     {
-        const char *path = getenv("CYSAZO_STUB_LOG");
-        FILE *f = fopen(path && *path ? path : "/tmp/cysazo-stubs.log", "a");
+        FILE *f = open_log();
         if (f) {
             fprintf(f, "advapi32 LookupPrivilegeValue %s\n", n);
             fclose(f);
