@@ -296,20 +296,26 @@ namespace CysaZo.Tests
         }
 
         /// <summary>
-        /// The module window shown without its start checks (MainFormShown: licence, ports, time
+        /// The window shown without its start checks (MainFormShown: licence, ports, time
         /// server): the test begins behind the licence check. Shown, it is one of the open forms
         /// whose ports SerialHost's pump serves.
         /// </summary>
-        internal static MainForm ModuleBehindLicence(string port, string dir)
+        internal static void ShowBehindLicence(MainForm mf)
         {
             SerialPump.Start();
-            MainForm mf = Module(dir, port);
             UiThread.Run(() =>
             {
                 typeof(Form).GetEvent("Shown").RemoveEventHandler(mf, Delegate.CreateDelegate(typeof(EventHandler), mf, "MainFormShown"));
                 mf.Show();
-                mf._bHasComPorts = true;
             });
+        }
+
+        /// <summary>The module window of club 007 05 shown behind the licence check, with ports.</summary>
+        internal static MainForm ModuleBehindLicence(string port, string dir)
+        {
+            MainForm mf = Module(dir, port);
+            ShowBehindLicence(mf);
+            UiThread.Run(() => mf._bHasComPorts = true);
             return mf;
         }
 

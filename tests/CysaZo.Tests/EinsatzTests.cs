@@ -199,20 +199,13 @@ namespace CysaZo.Tests
         }
 
         /// <summary>
-        /// The window shown (it loads the overview of the day) without its start checks
-        /// (MainFormShown: licence, ports, time server), then the arguments taken over by the
-        /// program's own check, as MainFormShown does: the test begins behind the licence check.
-        /// Shown, it is one of the open forms whose ports SerialHost's pump serves.
+        /// The window shown behind the licence check (it loads the overview of the day), then the
+        /// arguments taken over by the program's own check, as MainFormShown does.
         /// </summary>
         private static MainForm Shown(MainForm mf)
         {
-            SerialPump.Start();
-            UiThread.Run(() =>
-            {
-                typeof(Form).GetEvent("Shown").RemoveEventHandler(mf, Delegate.CreateDelegate(typeof(EventHandler), mf, "MainFormShown"));
-                mf.Show();
-                Assert.True(mf.PruefeWinEltavArgs(out string[] _));
-            });
+            AbschlagTests.ShowBehindLicence(mf);
+            UiThread.Run(() => Assert.True(mf.PruefeWinEltavArgs(out string[] _)));
             return mf;
         }
 

@@ -12,13 +12,6 @@ namespace CysaZo.Tests
     /// <summary>Module mode: the caller's arguments, its signal files and the files left for it.</summary>
     public class ModuleTests
     {
-        private static string NewDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "cysazo-mod-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         private static MainForm NewModule(params string[] args)
         {
             StartTests.NewAppData();
@@ -28,7 +21,7 @@ namespace CysaZo.Tests
         [Fact]
         public void Arguments_NormalisedAndCheckedAgainstTheClub()
         {
-            string parent = NewDir();
+            string parent = StartTests.NewDir();
             MainForm mf = NewModule("-7", "-5", "-3", "-" + parent + "/Win*Eltav", "-AB", "-0");
             UiThread.Run(() =>
             {
@@ -63,7 +56,7 @@ namespace CysaZo.Tests
         [Fact]
         public void SignalFiles_ClosePortClosesAndOpenPortReopens()
         {
-            string dir = NewDir();
+            string dir = StartTests.NewDir();
             using (var pair = new PortPair("adapter"))
             {
                 MainForm mf = NewModule("-7", "-5", "-" + pair.Program, "-" + dir, "-ab", "-1");
@@ -99,7 +92,7 @@ namespace CysaZo.Tests
         [Fact]
         public void OrgFile_HoldsTheDeviceDataForTheCaller()
         {
-            string dir = NewDir();
+            string dir = StartTests.NewDir();
             MainForm mf = NewModule("-7", "-5", "-3", "-" + dir, "-ab");
             UiThread.Run(() =>
             {

@@ -43,13 +43,6 @@ namespace CysaZo.Tests
             });
         }
 
-        private static string NewDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "cysazo-data-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         private static string Write(string dir, string name, string text)
         {
             Directory.CreateDirectory(dir);
@@ -99,7 +92,7 @@ namespace CysaZo.Tests
         public void Settings_ChangedInTheWindow_AreThereAfterClosingAndStartingAgain()
         {
             string appData = StartTests.NewAppData();
-            string data = NewDir();
+            string data = StartTests.NewDir();
             // a strip of the overview where the first start keeps it, in the application folder
             string usDir = Path.Combine(appData, "CysaZoDE", "wdatei", Year);
             Write(usDir, "u0070550_1501234_A1B2C3.pdf", "%PDF strip");
@@ -172,8 +165,8 @@ namespace CysaZo.Tests
         public void DataFolder_WithYearFolders_OrAllInTheFolder_AlsoAfterARestart()
         {
             StartTests.NewAppData();
-            string flat = NewDir();
-            string years = NewDir();
+            string flat = StartTests.NewDir();
+            string years = StartTests.NewDir();
             MainForm mf = StartTests.NewModule();
             UiThread.Run(() =>
             {
@@ -217,8 +210,8 @@ namespace CysaZo.Tests
         public void DataFolder_Chosen_CopiesTheData_AndTheFolderInUseIsNotCopiedOntoItself()
         {
             string appData = Path.Combine(StartTests.NewAppData(), "CysaZoDE");
-            string first = NewDir();
-            string second = NewDir();
+            string first = StartTests.NewDir();
+            string second = StartTests.NewDir();
             Write(Path.Combine(appData, "wdatei", Year), "u1.pdf", "strip");
             Write(Path.Combine(appData, "wdatei", Year), "w1.d00", "wfile");
             Write(Path.Combine(appData, "einsatzlisten", Year), "e1.pdf", "list");
@@ -320,7 +313,7 @@ namespace CysaZo.Tests
             {
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
-            string log = Path.Combine(NewDir(), "stubs.log");
+            string log = Path.Combine(StartTests.NewDir(), "stubs.log");
             Environment.SetEnvironmentVariable("CYSAZO_STUB_LOG", log);
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", Path.Combine(root, "stubs", "opener") + ":" + path);

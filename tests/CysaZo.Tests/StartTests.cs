@@ -7,10 +7,16 @@ namespace CysaZo.Tests
 {
     public class StartTests
     {
-        internal static string NewAppData()
+        internal static string NewDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "cysazo-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        internal static string NewAppData()
+        {
+            string dir = NewDir();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
             return dir;
         }
