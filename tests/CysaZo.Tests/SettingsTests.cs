@@ -308,11 +308,7 @@ namespace CysaZo.Tests
         [Fact]
         public void Menus_HandFoldersFilesAndAddressesToTheirPrograms()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs", "opener")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            }
+            string root = StubProcess.Root;
             string log = Path.Combine(StartTests.NewDir(), "stubs.log");
             Environment.SetEnvironmentVariable("CYSAZO_STUB_LOG", log);
             string path = Environment.GetEnvironmentVariable("PATH");

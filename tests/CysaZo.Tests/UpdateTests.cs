@@ -20,16 +20,11 @@ namespace CysaZo.Tests
 
         public UpdateServer()
         {
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!System.IO.File.Exists(Path.Combine(repo, "stubs", "updateserver.py")))
-            {
-                repo = Path.GetDirectoryName(repo.TrimEnd('/'));
-            }
-            string dir = Path.Combine(Path.GetTempPath(), "cysazo-update-" + Guid.NewGuid().ToString("N"));
+            string dir = StartTests.NewDir();
             File = Path.Combine(dir, "config", "clubabschlag", "de", "update", "version.txt");
             Directory.CreateDirectory(Path.GetDirectoryName(File));
             server = Process.Start(new ProcessStartInfo("python3",
-                "\"" + Path.Combine(repo, "stubs", "updateserver.py") + "\" --port 0 --dir \"" + dir + "\"")
+                "\"" + Path.Combine(StubProcess.Root, "stubs", "updateserver.py") + "\" --port 0 --dir \"" + dir + "\"")
             { UseShellExecute = false, RedirectStandardOutput = true });
             // "update server on 127.0.0.1:PORT, ..."
             string line = server.StandardOutput.ReadLine();
