@@ -351,13 +351,14 @@ namespace CysaZo
 		
 		public bool SetTimeZone(String zone = "W. Europe Standard Time")
         {
-            RegistryKey TimeZones = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Time Zones");
+            using RegistryKey TimeZones = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Time Zones");
             // First throws if no subkey under Time Zones has exactly this name, so the zone must
             // be a registry key name.
             String timezone = TimeZones.GetSubKeyNames().Where(s => s == zone).First();
-            string DaylightTimeName = (string)TimeZones.OpenSubKey(timezone).GetValue("Dlt");
-            string StandardTimeName = (string)TimeZones.OpenSubKey(timezone).GetValue("Std");
-            byte[] timezoneinfo = (byte[])TimeZones.OpenSubKey(timezone).GetValue("TZI");
+            using RegistryKey TimeZoneKey = TimeZones.OpenSubKey(timezone);
+            string DaylightTimeName = (string)TimeZoneKey.GetValue("Dlt");
+            string StandardTimeName = (string)TimeZoneKey.GetValue("Std");
+            byte[] timezoneinfo = (byte[])TimeZoneKey.GetValue("TZI");
             RegistryTimeZoneInformation TZI = new RegistryTimeZoneInformation(timezoneinfo);
             // The privilege is held only around the set call and is released again whatever the
             // outcome.
@@ -778,6 +779,10 @@ namespace CysaZo
 	                // nothing arrives, which shows up as socket error 10060 below. That case loops
 	                // back, so CancellationPending is checked at least every two seconds.
 	                int bytes = stream.Read(data, 0, data.Length);
+	                // 0 bytes: the host program closed the connection; returning ends the worker
+	                // as on 10054 below.
+	                if (bytes == 0)
+	                    return;
 	                
                		_sReply = System.Text.Encoding.ASCII.GetString(data, 0, bytes).Trim();
                		sReply = _sReply;

@@ -374,8 +374,9 @@ namespace CysaZo
                         }
                     }
                     // The open.port marker in the host's directory is deleted whether or not a
-                    // port was opened. A failed delete is only reported.
-                    string sFile = Path.Combine(aWinEltavArgs[3], "open.port");
+                    // port was opened; arguments missing or too many (ERR) name no directory. A
+                    // failed delete is only reported.
+                    string sFile = aStat[0] == "ERR" ? "" : Path.Combine(aWinEltavArgs[3], "open.port");
                     if (File.Exists(sFile))
                     {
                         try
@@ -608,7 +609,7 @@ namespace CysaZo
                             StartTimerCheckCloseFile(2000);
                         }
                     }
-                    string sFile = Path.Combine(aWinEltavArgs[3], "open.port");
+                    string sFile = aStat[0] == "ERR" ? "" : Path.Combine(aWinEltavArgs[3], "open.port");
                     if (File.Exists(sFile))
                     {
                         try
@@ -733,7 +734,7 @@ namespace CysaZo
                             StartTimerCheckCloseFile(2000);
                         }
                     }
-                    string sFile = Path.Combine(aWinEltavArgs[3], "open.port");
+                    string sFile = aStat[0] == "ERR" ? "" : Path.Combine(aWinEltavArgs[3], "open.port");
                     if (File.Exists(sFile))
                     {
                         try
@@ -891,7 +892,7 @@ namespace CysaZo
                             StartTimerCheckCloseFile(2000);
                         }
                     }
-                    string sFile = Path.Combine(aWinEltavArgs[3], "open.port");
+                    string sFile = aStat[0] == "ERR" ? "" : Path.Combine(aWinEltavArgs[3], "open.port");
                     if (File.Exists(sFile))
                     {
                         try

@@ -401,6 +401,11 @@ namespace CysaZo {
 			// clocks.
 			this.cmbComPort.Items.AddRange(_cCom.GetPortsOhneFunkuhr(_cUhr.comPortFunkuhr));
 			btnOpenPort.Enabled = true;
+			// The radio clock's port was the only one: nothing to choose, as with no ports.
+			if (cmbComPort.Items.Count == 0) {
+				btnOpenPort.Enabled = false;
+				return;
+			}
 
 			if (string.IsNullOrEmpty(ComPortMC) || string.IsNullOrWhiteSpace(ComPortMC))
 			{
@@ -782,10 +787,9 @@ namespace CysaZo {
 				string FUMonth	= FUZeit.Substring(8, 2);
 				string FUyear	= FUZeit.Substring(10, 2);
 				
-				// Convert.ToDateTime parses with the current thread culture, so the "dd.MM.yy
-				// HH:mm:ss" order only reads correctly where that culture accepts day before
-				// month.
-				DateTime FUZeitAsDate = Convert.ToDateTime(FUDay + "." + FUMonth + "." + FUyear + " " + FUHour + ":" + FUMin + ":" + FUSec);
+				// Parsed in German, whatever the thread culture, so "dd.MM.yy HH:mm:ss" keeps the
+				// day before the month.
+				DateTime FUZeitAsDate = Convert.ToDateTime(FUDay + "." + FUMonth + "." + FUyear + " " + FUHour + ":" + FUMin + ":" + FUSec, CultureInfo.GetCultureInfo("de-DE"));
 				// The system clock is set one second past the value read, and only when the radio
 				// clock reports itself valid; an invalid reading is parsed but never applied.
 				DateTime FUZeitAsDatePlus = FUZeitAsDate.AddSeconds(1);

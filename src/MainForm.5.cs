@@ -1276,7 +1276,7 @@ namespace CysaZo
         {
           try
           {
-            cClient.Connect(6000, true);
+            cClient.Connect(iTimeOut, true);
             cClient.ToString();
             retVal = true;
             j = iVersuche;

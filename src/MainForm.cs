@@ -865,7 +865,7 @@ namespace CysaZo
 				else
 				{
 					tsInfo.Text = "ONLINE-Version";
-					mnuHilfeOnline.Enabled = false;
+					mnuHilfeOnline.Enabled = true;
 					mnuSupport.Enabled = true;
 					mnuUpdates.Enabled = true;
 				}

@@ -343,7 +343,8 @@ namespace CysaZo
                     // DDMMYY, 13 DCF byte, 14 status byte.
                     if (sReadLine.LastIndexOf("\r") == 15)
                     {
-                        sReadLine = sReadLine.Trim();
+                        // Cut, not trimmed: a DCF or status byte may be a whitespace value (0x0B).
+                        sReadLine = sReadLine.Substring(0, 15);
                         // Seven data bits keep each char below 0x80, so both strings are eight
                         // digits. Status digit 4 is bit 0x08 (battery low); digits 6 and 7 are
                         // 0x02 and 0x01, both needed for a valid time. Example: status 0x0B gives
@@ -430,7 +431,8 @@ namespace CysaZo
                     sReadLine = sReadLine.TrimStart();
                     if (sReadLine.LastIndexOf("\r") == 15)
                     {
-                        sReadLine = sReadLine.Trim();
+                        // Cut, not trimmed: a DCF or status byte may be a whitespace value (0x0B).
+                        sReadLine = sReadLine.Substring(0, 15);
                         fuZeit = sReadLine.Substring(0, 6);
                         fuZeit += sReadLine.Substring(7, 6);
                         _sw.Stop();
@@ -466,8 +468,8 @@ namespace CysaZo
         }
 
         /// <summary>
-        /// fuZeit "hhmmssDDMMYY" is rebuilt as "DD.MM.YY hh:mm:ss" and parsed with the current
-        /// culture, which must accept that day-first dotted form. 200 ms is taken off the measured
+        /// fuZeit "hhmmssDDMMYY" is rebuilt as "DD.MM.YY hh:mm:ss" and parsed in German, where
+        /// that day-first dotted form is the standard one. 200 ms is taken off the measured
         /// delay before adding it: 650 ms moves 12:00:00 to 12:00:00.450, 150 ms gives
         /// 11:59:59.950.
         /// </summary>
@@ -481,7 +483,7 @@ namespace CysaZo
             string DD = st.Substring(6, 2);
             string MM = st.Substring(8, 2);
             string YY = st.Substring(10, 2);
-            DateTime dte = Convert.ToDateTime(DD + "." + MM + "." + YY + " " + hh + ":" + mm + ":" + ss);
+            DateTime dte = Convert.ToDateTime(DD + "." + MM + "." + YY + " " + hh + ":" + mm + ":" + ss, System.Globalization.CultureInfo.GetCultureInfo("de-DE"));
             ms = ms - 200;
             DateTime dtm = dte.AddMilliseconds(ms);
             ST.year = Convert.ToInt16(dtm.Year);

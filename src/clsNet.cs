@@ -49,7 +49,7 @@ namespace CysaZo
             this._bUseHttps = true;
             // Zertifikatsprüfung mit Ausgabe von Fehlern
             ServicePointManager.ServerCertificateValidationCallback += ValidateRemoteCertificate;
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             this.CheckHttps();
         }
 
@@ -157,7 +157,7 @@ namespace CysaZo
             string vDownload = string.Empty;
 
             // Internetzugriff wird verwendet
-            WebClient dFile = new WebClient();
+            using WebClient dFile = new WebClient();
             try
             {
                 // aktuelle Version aus dem InternetPool holen

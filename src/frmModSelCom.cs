@@ -142,6 +142,12 @@ namespace CysaZo
 			cmbComPort.Items.AddRange(mainForm._cCom.GetPortsOhneFunkuhr(mainForm._cUhr.comPortFunkuhr));
 			
 			btnOpenPort.Enabled = true;
+			// The radio clock's port was the only one: nothing to choose, as with no ports.
+			if (cmbComPort.Items.Count == 0)
+			{
+				btnOpenPort.Enabled = false;
+				return;
+			}
 			
 			string comPort = mainForm.aWinEltavArgs[2];
 			// Only a first value. Selecting an entry below overwrites it with the combo text.

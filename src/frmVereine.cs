@@ -115,10 +115,10 @@ namespace CysaZo
 
         private void txtVNr_KeyDown(object sender, KeyEventArgs e)
         {
-            // Passes any key whose Keys name contains a digit (D5, NumPad5) or whose code is in
-            // the control range. All other keys are suppressed. MaxLength caps the entry at two
-            // characters.
-            if (new Regex("[0-9]").IsMatch(e.KeyCode.ToString()) || char.IsControl((char)e.KeyCode))
+            // Passes any key whose Keys name contains a digit (D5, NumPad5) without Shift, or
+            // whose code is in the control range. All other keys are suppressed. MaxLength caps
+            // the entry at two characters.
+            if ((new Regex("[0-9]").IsMatch(e.KeyCode.ToString()) && !e.Shift) || char.IsControl((char)e.KeyCode))
             {
                 e.SuppressKeyPress = false;
                 return;

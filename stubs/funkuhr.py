@@ -7,9 +7,10 @@ that follows, the reply comes, ended by CR:
   o  15 characters: hhmmss, weekday (1 = Monday), DDMMYY, DCF byte, status byte
   f  4 characters: hhmm of the last setting by the time signal (the last full hour)
   g  2 characters: the status byte in hex
-Status byte: 0x01 and 0x02 set = time valid, 0x08 = battery low.
+Status byte: 0x01 and 0x02 set = time valid, 0x08 = battery low; sent as a digit-range
+character (0x30 added) unless --bare sends the bits alone (0x0B: valid, battery low).
 
-usage: funkuhr.py PORT [--invalid] [--battery-low]
+usage: funkuhr.py PORT [--invalid] [--battery-low] [--bare]
 PORT is the stand-in's end of a port pair, e.g. made by
   socat pty,raw,echo=0,link=/dev/ttyUSB7 pty,raw,echo=0,link=/tmp/funkuhr
 (CysaZo then finds the radio clock on /dev/ttyUSB7).
@@ -30,7 +31,7 @@ def now():
 
 
 def status_byte(args):
-    s = 0x30
+    s = 0x00 if args.bare else 0x30
     if not args.invalid:
         s |= 0x03
     if args.battery_low:
@@ -55,6 +56,7 @@ def main():
     ap.add_argument("port")
     ap.add_argument("--invalid", action="store_true", help="report the time as not valid")
     ap.add_argument("--battery-low", action="store_true", help="report a low battery")
+    ap.add_argument("--bare", action="store_true", help="status bits without the 0x30 offset")
     args = ap.parse_args()
 
     fd = os.open(args.port, os.O_RDWR | os.O_NOCTTY)

@@ -1,8 +1,12 @@
 using System;
+using System.ComponentModel;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
@@ -184,6 +188,55 @@ namespace CysaZo.Tests
                 Assert.EndsWith((string)Priv.Call(cs, "GetSignatur", seed, Regex.Replace(row.Substring(0, row.Length - 2), "\\s+", "")), row);
                 Assert.Contains(text, l => l.Contains("Abschlagzeit") && Regex.IsMatch(l, " [A-Za-z]{2}$"));
             });
+        }
+
+        /// <summary>
+        /// When the radio clock's port is the only one, neither the main window's port list nor
+        /// the port dialog's has a port to offer or open.
+        /// </summary>
+        [Fact]
+        public void PortLists_OnlyTheRadioClocksPort_NothingToOpen()
+        {
+            MainForm mf = NewModule("-7", "-5", "-3", "-" + StartTests.NewDir(), "-ab");
+            UiThread.Run(() =>
+            {
+                mf._bHasComPorts = true;
+                mf._cCom.__bHasComPorts = true;
+                mf._cUhr.comPortFunkuhr = "/dev/ttyUSB7";
+                mf._cCom._lComPorts = new List<string> { "/dev/ttyUSB7" };
+                Priv.Call(mf, "SetComport");
+                Assert.False(Priv.Get<Button>(mf, "btnOpenPort").Enabled);
+
+                mf._cCom._lComPorts = new List<string> { "/dev/ttyUSB7" };
+                using (var f = new frmModSelCom(mf))
+                {
+                    f.Show();
+                    Assert.Empty(Priv.Get<ComboBox>(f, "cmbComPort").Items);
+                    Assert.False(Priv.Get<Button>(f, "btnOpenPort").Enabled);
+                }
+                mf.Dispose();
+            });
+        }
+
+        /// <summary>The caller ends the connection: the reader of its replies ends too.</summary>
+        [Fact]
+        public void HostConnection_ClosedByTheCaller_ReaderEnds()
+        {
+            var caller = new TcpListener(IPAddress.Loopback, 12345);
+            caller.Start();
+            try
+            {
+                MainForm mf = NewModule("-7", "-5", "-3", "-" + StartTests.NewDir(), "-ab");
+                Assert.True(UiThread.Run(() => (bool)Priv.Call(mf, "StartTcpClient")));
+                caller.AcceptTcpClient().Close();
+                var reader = Priv.Get<BackgroundWorker>(mf, "bw_TcpClient");
+                Assert.True(UiThread.WaitFor(() => !reader.IsBusy, 5000));
+                UiThread.Run(() => mf.Dispose());
+            }
+            finally
+            {
+                caller.Stop();
+            }
         }
 
         /// <summary>The PDF's text lines as laid out on the page (pdftotext, poppler-utils).</summary>

@@ -208,13 +208,19 @@ namespace CysaZo.Tests
             }
         }
 
-        [Fact]
-        public void RadioClock_StatusBits_InvalidTimeAndLowBattery()
+        /// <summary>
+        /// Invalid time with low battery, then valid time with low battery sent as the bare status
+        /// byte 0x0B (a whitespace value that the reply's end must not lose).
+        /// </summary>
+        [Theory]
+        [InlineData("--invalid", "UNGÜLTIG")]
+        [InlineData("--bare", "GÜLTIG")]
+        public void RadioClock_StatusBits_TimeStatusAndLowBattery(string option, string status)
         {
             StartTests.NewAppData();
             string log = NewStubLog();
             using (var pair = new PortPair("funkuhr"))
-            using (var fu = StubProcess.Python("funkuhr.py", pair.Device, "--invalid", "--battery-low"))
+            using (var fu = StubProcess.Python("funkuhr.py", pair.Device, option, "--battery-low"))
             {
                 Assert.True(UiThread.WaitFor(() => fu.Output.Contains("bereit"), 5000));
                 MainForm mf = StartTests.NewModule();
@@ -224,19 +230,25 @@ namespace CysaZo.Tests
                     mf._bSntpError = true;
                     Priv.Call(mf, "SucheFunkuhr", false);
                     Assert.True(mf._bHasFunkuhr);
-                    Assert.False(mf._cUhr.fuGueltig);
-                    Assert.Equal("", mf._cUhr.fuZeit);
+                    Assert.Equal(status == "GÜLTIG", mf._cUhr.fuGueltig);
+                    if (status == "UNGÜLTIG")
+                        Assert.Equal("", mf._cUhr.fuZeit);
                     Priv.Call(mf, "pbFunkuhrInfo_MouseHover", null, EventArgs.Empty);
-                    Assert.Equal("UNGÜLTIG", Priv.Get<Label>(mf, "lblFuZeitStatus").Text);
+                    Assert.Equal(status, Priv.Get<Label>(mf, "lblFuZeitStatus").Text);
                     Assert.Equal("ZU NIEDRIG", Priv.Get<Label>(mf, "lblFuBatterie").Text);
                     mf.Dispose();
                 });
-                Assert.Empty(LocalTimesSet(log));
+                if (status == "UNGÜLTIG")
+                    Assert.Empty(LocalTimesSet(log));
             }
         }
 
+        /// <summary>
+        /// No reply: false and the clock untouched. A reply read under a month-first culture: the
+        /// clock is set to the radio clock's day and month, not to them swapped.
+        /// </summary>
         [Fact]
-        public void CheckSystemZeit_RadioClockGivesNoReply_ReturnsFalse()
+        public void CheckSystemZeit_NoReplyIsFalse_ReplyIsReadDayFirstInAnyCulture()
         {
             StartTests.NewAppData();
             string log = NewStubLog();
@@ -251,6 +263,32 @@ namespace CysaZo.Tests
                     mf.Dispose();
                 });
                 Assert.Empty(LocalTimesSet(log));
+            }
+            using (var pair = new PortPair("funkuhr"))
+            using (var fu = StubProcess.Python("funkuhr.py", pair.Device))
+            {
+                Assert.True(UiThread.WaitFor(() => fu.Output.Contains("bereit"), 5000));
+                MainForm mf = StartTests.NewModule();
+                UiThread.Run(() =>
+                {
+                    CultureInfo culture = CultureInfo.CurrentCulture;
+                    CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                    try
+                    {
+                        mf._bHasFunkuhr = true;
+                        mf._cUhr.comPortFunkuhr = pair.Program;
+                        Assert.True(mf.CheckSystemZeit(true));
+                    }
+                    finally
+                    {
+                        CultureInfo.CurrentCulture = culture;
+                        mf.Dispose();
+                    }
+                });
+                DateTime german = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "W. Europe Standard Time");
+                DateTime[] set = LocalTimesSet(log);
+                Assert.NotEmpty(set);
+                Assert.All(set, t => Near(german, t));
             }
         }
     }
