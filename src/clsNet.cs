@@ -87,14 +87,12 @@ namespace CysaZo
             }
             catch (WebException)
             {
-                _bUseHttps = false;
-
+                // A failed probe keeps https: no request falls back to plain http.
             }
             catch (Exception ex)
             {
                 Console.WriteLine("ERROR: " + ex.Message);
                 Console.WriteLine("ERROR-Code: " + ex.HResult.ToString());
-                _bUseHttps = false;
             }
             finally
             {

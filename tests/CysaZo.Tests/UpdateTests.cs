@@ -8,14 +8,16 @@ using Xunit;
 namespace CysaZo.Tests
 {
     /// <summary>
-    /// The update server (stubs/updateserver.py) on a free port of this machine; the program's
-    /// requests for connect.example reach it through the proxy setting. The cases write the
+    /// The update server (stubs/updateserver.py) on a free port of this machine, its certificate
+    /// in Mono's store (cert-sync, as root); the program's https requests for connect.example
+    /// reach it through the proxy setting. The cases write the
     /// served version.txt and share the server, as one program run asks one server again and
     /// again.
     /// </summary>
     public sealed class UpdateServer : IDisposable
     {
         public readonly string File;
+        private static readonly string Cert = Path.Combine(Path.GetTempPath(), "cysazo-update-cert.pem");
         private readonly Process server;
 
         public UpdateServer()
@@ -24,11 +26,12 @@ namespace CysaZo.Tests
             File = Path.Combine(dir, "config", "clubabschlag", "de", "update", "version.txt");
             Directory.CreateDirectory(Path.GetDirectoryName(File));
             server = Process.Start(new ProcessStartInfo("python3",
-                "\"" + Path.Combine(StubProcess.Root, "stubs", "updateserver.py") + "\" --port 0 --dir \"" + dir + "\"")
+                "\"" + Path.Combine(StubProcess.Root, "stubs", "updateserver.py") + "\" --port 0 --dir \"" + dir + "\" --cert " + Cert)
             { UseShellExecute = false, RedirectStandardOutput = true });
             // "update server on 127.0.0.1:PORT, ..."
             string line = server.StandardOutput.ReadLine();
             int port = int.Parse(line.Split(':', ',')[1]);
+            Process.Start(new ProcessStartInfo("cert-sync", "--quiet " + Cert) { UseShellExecute = false }).WaitForExit();
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
         }
 
@@ -99,6 +102,8 @@ namespace CysaZo.Tests
                 server.Serve("version=1.0.6\nbuild=107\ndate=01.02.2019\n");
                 Assert.Equal(new[] { "JA", "1.0.6", "107", "01.02.2019" }, mf.CheckForUpdate());
                 Assert.True(mf._bHasUpdates);
+                // the server refused the https probe (501): the program asked over https all the same
+                Assert.Equal("https://", mf._cNet._sHttp);
 
                 server.Serve("version=1.0.6\nbuild=107\ndate=30.01.2019\n");
                 Assert.Equal("NEIN", mf.CheckForUpdate()[0]);
