@@ -322,7 +322,8 @@ namespace CysaZo
             try
             {
                 // The clock number goes over index 26 in non-INT13 records and over index 19 in
-                // INT13 records. All later offsets are the INT13 ones.
+                // INT13 records. The helpers that blank or re-date a record get the version; the
+                // ring number, names and time are read at the INT13 offsets.
                 if (sIntVersion.ToUpper() != "INT13")
                 {
                     sVorne = satz.Substring(0, 26);
@@ -349,12 +350,12 @@ namespace CysaZo
                     {
                         if (status != "V")
                         {
-                            newSatzNoKon = ManipuliereEinTaube(satz,"INT13");
+                            newSatzNoKon = ManipuliereEinTaube(satz, sIntVersion);
                             Satz3NoKon.Add(newSatzNoKon);
                         }
                         else
                         {
-                            newSatz = ManipuliereVTaube(satz, abschlag,"INT13");
+                            newSatz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                             Satz3VTaube.Add(newSatz);
                         }
                     }
@@ -393,12 +394,12 @@ namespace CysaZo
                             sAltBen = GetAlteBennungen(iidx, Satz3VTaube); ;
                             sUnDefBen = satz.Substring(30, 52);
                             satz = CheckBenennungen(satz, sUnDefBen, sAltBen);
-                            satz = ManipuliereVTaube(satz, abschlag,"INT13");
+                            satz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                             Satz3VTaube[iidx] = satz;
                         }
                         else
                         {
-                            satz = ManipuliereVTaube(satz, abschlag,"INT13");
+                            satz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                             Satz3VTaube.Add(satz);
                         }
                     }
@@ -414,7 +415,7 @@ namespace CysaZo
                                 sAltBen = GetAlteBennungen(iidx, Satz3VTaube);
                                 sUnDefBen = satz.Substring(30, 52);
                                 satz = CheckBenennungen(satz, sUnDefBen, sAltBen);
-                                satz = ManipuliereVTaube(satz, abschlag,"INT13");
+                                satz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                                 Satz3VTaube[iidx] = satz;
                             }
                             else
@@ -479,7 +480,7 @@ namespace CysaZo
                                 sAltBen = GetAlteBennungen(iidx, Satz3VTaube);
                                 sUnDefBen = satz.Substring(30, 52);
                                 satz = CheckBenennungen(satz, sUnDefBen, sAltBen);
-                                satz = ManipuliereVTaube(satz, abschlag,"INT13");
+                                satz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                                 Satz3VTaube[iidx] = satz;
                             }
                             else
@@ -490,7 +491,7 @@ namespace CysaZo
                                     sAltBen = GetAlteBennungen(iidx, Satz3NoKon);
                                     sUnDefBen = satz.Substring(30, 52);
                                     satz = CheckBenennungen(satz, sUnDefBen, sAltBen);
-                                    satz = ManipuliereEinTaube(satz,"INT13");
+                                    satz = ManipuliereEinTaube(satz, sIntVersion);
                                     Satz3NoKon[iidx] = satz;
                                 }
                                 else
@@ -510,7 +511,7 @@ namespace CysaZo
                                     }
                                     else
                                     {
-                                        newSatzNoKon = ManipuliereEinTaube(satz,"INT13");
+                                        newSatzNoKon = ManipuliereEinTaube(satz, sIntVersion);
                                         Satz3NoKon.Add(newSatzNoKon);
                                     }
                                 }
@@ -684,7 +685,7 @@ namespace CysaZo
                     {
                         // Nothing happens when the bird is already late. Otherwise it leaves the
                         // unconfirmed list, and a stored valid record is replaced only when its
-                        // parsed time field is greater than the new one.
+                        // time is later than the new one.
                         if (status == "!" || status == "#")
                         {
                             bool foundAlreadyVTaube = false;
@@ -704,11 +705,9 @@ namespace CysaZo
                                 idx = GetTaubenIndex(elNr, Satz3);
                                 if (idx > -1)
                                 {
-                                    int iSatz3IdxZiel,iSatz3IdxZeit;
-                                    // A field that does not parse as int counts as 0.
-                                    int.TryParse(Satz3[idx].Substring(20, 10),out iSatz3IdxZiel);
-                                    int.TryParse(satz.Substring(20, 10), out iSatz3IdxZeit);
-                                    if(iSatz3IdxZiel>iSatz3IdxZeit)
+                                    // Both times are DDMMhhmmss; the new record replaces the
+                                    // stored one only when its time is strictly earlier.
+                                    if(PruefeZeit1KleinerZeit2(satz.Substring(20, 10), Satz3[idx].Substring(20, 10)))
                                     {
                                         Satz3[idx] = satz;
                                     }

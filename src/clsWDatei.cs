@@ -32,14 +32,14 @@ namespace CysaZo {
         }
         public bool AddSerno(string sn)
         {
-            // Only the first serial number is stored. Later calls only compare against the list
-            // and return false on a repeat.
+            // Each new serial number is stored. A repeat returns false.
             if (LstSerno.Count == 0) { LstSerno.Add(sn); }
             else {
                 foreach (var item in LstSerno)
                 {
                     if (item == sn) return false;
                 }
+                LstSerno.Add(sn);
             }
             return true;
         }
@@ -381,16 +381,9 @@ namespace CysaZo {
                                 Satz3NoKon.RemoveAt(index);
                             index = GetTaubenIndex(sTaube, Satz3);
                             if (index > -1) {
-                                int iSoll = 0;
-                                int iIst = 0;
-                                int.TryParse(Satz3[index].Substring(20, 10), out iSoll);
-                                int.TryParse(satz.Substring(20, 10), out iIst);
-                                // Both times are read as ten-digit DDMMhhmmss integers and the
-                                // smaller one wins. A value above int.MaxValue, which means any
-                                // day from 22 on, fails TryParse and counts as 0, so it ranks as
-                                // earliest. Day leads the number, so 0104120000 compares below
-                                // 3103120000.
-                                if (iSoll > iIst)
+                                // Both times are DDMMhhmmss; the new record replaces the stored
+                                // one only when its time is strictly earlier.
+                                if (PruefeZeit1KleinerZeit2(satz.Substring(20, 10), Satz3[index].Substring(20, 10)))
                                     Satz3[index] = satz;
                             }
                             else {
@@ -472,12 +465,12 @@ namespace CysaZo {
                     }
                     else if (status != "V")
                     {
-                        manipSatz = ManipuliereEinTaube(satz);
+                        manipSatz = ManipuliereEinTaube(satz, sIntVersion);
                         Satz3NoKon.Add(manipSatz);
                     }
                     else
                     {
-                        manipSatz = ManipuliereVTaube(satz, abschlag);
+                        manipSatz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                         Satz3VTaube.Add(manipSatz);
                     }
                 }
@@ -520,12 +513,12 @@ namespace CysaZo {
                             alteBennungen = GetAlteBennungen(index, Satz3VTaube);
                             neuBennungen = satz.Substring(30, 52);
                             satz = CheckBenennungen(satz, neuBennungen, alteBennungen);
-                            manipSatz = ManipuliereVTaube(satz, abschlag);
+                            manipSatz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                             Satz3VTaube[index] = manipSatz;
                         }
                         else
                         {
-                            manipSatz = ManipuliereVTaube(satz, abschlag);
+                            manipSatz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                             Satz3VTaube.Add(manipSatz);
                         }
                     }
@@ -540,7 +533,7 @@ namespace CysaZo {
                             alteBennungen = GetAlteBennungen(index, Satz3VTaube);
                             neuBennungen = satz.Substring(30, 52);
                             satz = CheckBenennungen(satz, neuBennungen, alteBennungen);
-                            manipSatz = ManipuliereVTaube(satz, abschlag);
+                            manipSatz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                             Satz3VTaube[index] = manipSatz;
                         }
                         else
@@ -600,7 +593,7 @@ namespace CysaZo {
                             alteBennungen = GetAlteBennungen(index, Satz3VTaube);
                             neuBennungen = satz.Substring(30, 52);
                             satz = CheckBenennungen(satz, neuBennungen, alteBennungen);
-                            manipSatz = ManipuliereVTaube(satz, abschlag);
+                            manipSatz = ManipuliereVTaube(satz, abschlag, sIntVersion);
                             Satz3VTaube[index] = manipSatz;
                         }
                         else
@@ -611,7 +604,7 @@ namespace CysaZo {
                                 alteBennungen = GetAlteBennungen(index, Satz3NoKon);
                                 neuBennungen = satz.Substring(30, 52);
                                 satz = CheckBenennungen(satz, neuBennungen, alteBennungen);
-                                satz = ManipuliereEinTaube(satz);
+                                satz = ManipuliereEinTaube(satz, sIntVersion);
                                 Satz3NoKon[index] = satz;
                             }
                             else
@@ -630,7 +623,7 @@ namespace CysaZo {
                                 }
                                 else
                                 {
-                                    manipSatz = ManipuliereEinTaube(satz);
+                                    manipSatz = ManipuliereEinTaube(satz, sIntVersion);
                                     Satz3NoKon.Add(manipSatz);
                                 }
                             }

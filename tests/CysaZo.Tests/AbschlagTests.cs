@@ -143,6 +143,7 @@ namespace CysaZo.Tests
                 Priv.Call(mf, "ClearVars");
                 string[] unsigned = WFile(mf, UnsignedStrip("007"));
                 Assert.Equal(new[] { "101234000" + "Max Mustermann".PadRight(20) + new string('0', 16), "2012341" + Uhrensatz + "1", "" }, unsigned.Skip(1));
+
                 mf.Dispose();
             });
         }
@@ -175,6 +176,47 @@ namespace CysaZo.Tests
                     merged.Skip(1).Where(l => l != ""));
                 mf.Dispose();
             });
+        }
+
+        /// <summary>
+        /// The records of two clocks of one breeder, as the job (clsSolroza) and the merge
+        /// (clsWDatei) collect them: a serial number is taken once; a bird clocked by both keeps
+        /// the earlier arrival, also from day 22 on and across a month's end; a late bird that the
+        /// second clock reports, new or already late, and then as valid or unconfirmed, keeps the
+        /// late date (release 14.06. + 9 days).
+        /// </summary>
+        [Fact]
+        public void Records_TwoClocks_SerialOnceEarlierArrivalLateDate()
+        {
+            var wd = new clsWDatei();
+            Assert.True(wd.AddSerno("4711000123") && wd.AddSerno("4711000456"));
+            Assert.False(wd.AddSerno("4711000456"));
+
+            string abschlag = "14.06.2026 18:30:05 / 14.06.2026 18:30:06";
+            Func<string, string, string, string> bird = (chip, zeit, status) =>
+                "301234D 2401230567 1" + zeit + new string(' ', 8) + new string('0', 44) + chip + "FF*0001;DV-0123-24-567;AB;" + status;
+            void TwoClocks(Func<string, bool> uhr, Func<string, bool> taube, List<string> satz3)
+            {
+                uhr("2012341" + Uhrensatz + "1");
+                taube(bird("04A1B2C3", "2306110000", "!"));
+                taube(bird("04A1C011", "3006180000", "!"));
+                uhr("2012341" + Uhrensatz + "1");
+                taube(bird("04A1B2C3", "2206110000", "!"));
+                taube(bird("04A1C011", "0107090000", "!"));
+                Assert.Equal(new[] { "2206110000", "3006180000" }, satz3.Select(l => l.Substring(20, 10)));
+            }
+            var sol = new clsSolroza();
+            TwoClocks(sol.AddUhrenSatz, b => sol.AddTaubenSatz(b, abschlag), sol.Satz3);
+            TwoClocks(wd.AddUhrenSatz, b => wd.AddTaubenSatz(b, abschlag), wd.Satz3);
+
+            sol = new clsSolroza();
+            sol.AddUhrenSatz("2012341" + Uhrensatz + "1");
+            sol.AddUhrenSatz("2012341" + Uhrensatz + "1");
+            foreach (string status in new[] { "V", "V", "!", "'" })
+            {
+                Assert.True(sol.AddTauben(bird("04A1B2D7", "1406110440", status), abschlag, status));
+                Assert.Equal("2306110440", sol.Satz3VTaube.Single().Substring(20, 10));
+            }
         }
 
         /// <summary>
