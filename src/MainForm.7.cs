@@ -937,9 +937,8 @@ namespace CysaZo
             catch (Exception ex)
             {
                 WriteLog(ex.Message, "SATZART");
-                // The exception is logged and passed on instead of returning false, so ZeigeFehler
-                // is not reached for it.
-                throw ex;
+                // The exception is logged and false returned, so the caller shows ZeigeFehler.
+                return false;
             }
 
         }

@@ -144,6 +144,9 @@ namespace CysaZo.Tests
                 string[] unsigned = WFile(mf, UnsignedStrip("007"));
                 Assert.Equal(new[] { "101234000" + "Max Mustermann".PadRight(20) + new string('0', 16), "2012341" + Uhrensatz + "1", "" }, unsigned.Skip(1));
 
+                // a breeder number too short for the records: false, so the caller shows its error
+                Priv.Set(mf, "sBgZuechterNr", "0007");
+                Assert.False((bool)Priv.Call(mf, "ErstelleSatzart"));
                 mf.Dispose();
             });
         }
