@@ -170,7 +170,7 @@ namespace CysaZo
         {
             // Most significant byte first, so the hex text reads like the number: 0x1234ABCD
             // becomes "1234abcd".
-            byte[] hash = UInt32ToBigEndianBytes(_hash);
+            byte[] hash = UInt32ToBigEndianBytes(~_hash);
             HashValue = hash;
             return hash;
         }
@@ -191,7 +191,7 @@ namespace CysaZo
         /// </summary>
         public uint Compute(uint polynomial, uint seed, byte[] buffer)
         {
-            return CalculateHash(InitializeTable(polynomial), seed, buffer, 0, buffer.Length);
+            return ~CalculateHash(InitializeTable(polynomial), seed, buffer, 0, buffer.Length);
         }
 
         /*
@@ -226,15 +226,16 @@ namespace CysaZo
         private uint CalculateHash(uint[] table, uint seed, byte[] buffer, int start, int size)
         {
             uint hash = seed;
-            for (int i = start; i < size; i++)
+            for (int i = start; i < start + size; i++)
             {
                 // & binds tighter than ^, so the index is buffer[i] ^ (hash & 0xff), always 0 to
                 // 255.
                 hash = (hash >> 8) ^ table[buffer[i] ^ hash & 0xff];
             }
-            // Final complement; with the default seed and polynomial, ASCII "123456789" hashed in
-            // one call gives 0xCBF43926.
-            return ~hash;
+            // The running value, not yet complemented, so further blocks can continue it; with the
+            // default seed and polynomial, ASCII "123456789" gives 0xCBF43926 after the final
+            // complement.
+            return hash;
         }
 
         private byte[] UInt32ToBigEndianBytes(uint x)

@@ -594,12 +594,12 @@ namespace CysaZo
                     {
                         #region dorint alt bg
                         string sCheck = string.Empty;
-                        if (rtfEinsatz.Lines[5].Trim().Length > 12)
+                        if (rtfEinsatz.Lines[5].Trim().Length >= 12)
                         {
                             sCheck = rtfEinsatz.Lines[5].Trim().Substring(0, 12).Trim().ToUpper();
                         }
                             else
-                        if (rtfEinsatz.Lines[6].Trim().Length > 12)
+                        if (rtfEinsatz.Lines[6].Trim().Length >= 12)
                         {
                             sCheck = rtfEinsatz.Lines[6].Trim().Substring(0, 12).Trim().ToUpper();
                         }
@@ -812,7 +812,7 @@ namespace CysaZo
                             }
                             else
                             {
-                                int icrcPad = iPadValue - iLenOld;
+                                int icrcPad = Math.Max(iPadValue - iLenOld, 0);
                                 item = item + crc.PadLeft(icrcPad, ' ');
                             }
                         }

@@ -98,8 +98,9 @@ namespace CysaZo.Tests
 
         /// <summary>
         /// A new device's list (ends 0D 0A 90) and an old device's (ends 20 2D 0C, signed here
-        /// at column 79): PDF named after breeder and serial number, and an overview entry with
-        /// the device type (MC / BG), the count and the first bird each list gives.
+        /// at column 79, or right after a longer row; a title line of the bare title is taken): PDF
+        /// named after breeder and serial number, and an overview entry with the device type
+        /// (MC / BG), the count and the first bird each list gives.
         /// </summary>
         [Fact]
         public void NewAndOldDevice_PdfAndEntryWithTypeCountAndFirstBird()
@@ -113,10 +114,15 @@ namespace CysaZo.Tests
                 string[] alt = Liste(mf, AlteListe("Einsatzliste", "02", "117"), true);
                 Assert.Equal(79, alt[10].Length);
                 Assert.Matches("^001 DV-0123-24-567   04A1B2C3 +[A-Za-z]{2}$", alt[10]);
+                // a title line of just "Einsatzliste", a row wider than the signature column
+                string[] alt2 = Liste(mf, AlteListe("Einsatzliste", "03", "118").Select((z, i) => i == 5 ? "  Einsatzliste" : i == 10 ? z.PadRight(80) : z).ToArray(), true);
+                Assert.Equal(82, alt2[10].Length);
+                Assert.Matches("^001 DV-0123-24-567   04A1B2C3 +[A-Za-z]{2}$", alt2[10]);
 
                 string el = Priv.Get<string>(mf, "_PATH2EL");
                 Assert.Single(Directory.GetFiles(el, "0070501234_4711000123_*.pdf"));
                 Assert.Single(Directory.GetFiles(el, "0070502117_4711000789_*.pdf"));
+                Assert.Single(Directory.GetFiles(el, "0070503118_4711000789_*.pdf"));
                 var e = Eintraege(mf, DateTime.Now).ToDictionary(x => (string)x.Element("znr"));
                 Assert.Equal(new[] { "MC", "3", "0001 DV-0123-24-567  04A1B2C3", "Hannover" },
                     new[] { "mctyp", "anz", "erste", "ort" }.Select(n => (string)e["007 05 01 234"].Element(n)));
@@ -124,6 +130,22 @@ namespace CysaZo.Tests
                     new[] { "mctyp", "anz", "erste" }.Select(n => ((string)e["007 05 02 117"].Element(n)).TrimEnd()));
                 mf.Dispose();
             });
+        }
+
+        /// <summary>
+        /// The CRC-32 that seeds an old device's signatures: the same value whether the bytes come
+        /// in one block, in several or from an offset into the buffer.
+        /// </summary>
+        [Fact]
+        public void Crc32_OneBlockSeveralBlocksAndOffset_SameValue()
+        {
+            var crc = (System.Security.Cryptography.HashAlgorithm)Activator.CreateInstance(typeof(MainForm).Assembly.GetType("CysaZo.ClsChecksum"));
+            byte[] b = Encoding.ASCII.GetBytes("xx123456789");
+            Assert.Equal("CB-F4-39-26", BitConverter.ToString(crc.ComputeHash(b, 2, 9)));
+            crc.TransformBlock(b, 2, 4, null, 0);
+            crc.TransformFinalBlock(b, 6, 5);
+            Assert.Equal("CB-F4-39-26", BitConverter.ToString(crc.Hash));
+            Assert.Equal("cbf43926", (string)crc.GetType().GetMethod("CRC32OfString").Invoke(crc, new object[] { "123456789" }));
         }
 
         /// <summary>
