@@ -253,7 +253,7 @@ namespace CysaZo
 						// trimming.
 						if(rtfPrint.Lines[x].Trim().Length > 54)
 						{
-							sPrintAnschlagSign = rtfPrint.Lines[x].Trim().Substring(rtfPrint.Lines[x].Length - 2);
+							sPrintAnschlagSign = rtfPrint.Lines[x].Trim().Substring(rtfPrint.Lines[x].Trim().Length - 2);
 						}
 					}
 					
@@ -275,7 +275,7 @@ namespace CysaZo
 						
 						if(rtfPrint.Lines[x].Trim().Length > 70)
 						{
-							sPrintAbschlagSign = rtfPrint.Lines[x].Trim().Substring(rtfPrint.Lines[x].Length - 2);
+							sPrintAbschlagSign = rtfPrint.Lines[x].Trim().Substring(rtfPrint.Lines[x].Trim().Length - 2);
 						}
 						
 						// The search stops at the first ABSCHLAGZEIT line, so an ANSCHLAGZEIT line

@@ -85,7 +85,8 @@ namespace CysaZo.Tests
         /// The strip as DoPrint reads it: knock-in and knock-off times with their signatures, the
         /// bird rows (rows longer than 75 characters with a running number; the signature only on
         /// a row of exactly 78), the flight month from the first bird's day, and the breeder,
-        /// serial number and release place that name the PDF.
+        /// serial number and release place that name the PDF; time lines with blanks around them
+        /// read alike.
         /// </summary>
         [Fact]
         public void Strip_TimesSignaturesBirdRowsAndPdfName()
@@ -114,6 +115,13 @@ namespace CysaZo.Tests
                 string kw = mf._cHelp.FlugKW("14.06." + DateTime.Now.Year);
                 Assert.Equal(Path.Combine(Priv.Get<string>(mf, "_PATH2WDUS"), "u00705" + kw + "_01234_4711000123.pdf"), pdf);
                 Assert.True(File.Exists(pdf));
+
+                // time lines with blanks around them give the same times and signatures
+                Priv.Call(mf, "ClearVars");
+                Priv.Get<RichTextBox>(mf, "rtfPrint").Text = string.Join("\r\n", SignedStrip("007").Select((l, i) => i == 14 || i == 15 ? "  " + l + " " : l));
+                Assert.True((bool)Priv.Call(mf, "HoleAbschlagZeit"));
+                Assert.Equal(new[] { "13.06.2026 19:00:00", "KL", "14.06.2026 18:30:05 / 14.06.2026 18:30:06", "MN" },
+                    new[] { "sPrintAnschlag", "sPrintAnschlagSign", "sPrintAbschlag", "sPrintAbschlagSign" }.Select(n => Priv.Get<string>(mf, n)));
                 mf.Dispose();
             });
         }
