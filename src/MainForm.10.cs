@@ -421,6 +421,8 @@ namespace CysaZo
 				iPrintPage = 0;
 				pdoc.Print();
 			}
+			pdoc.Dispose();
+			prn.Dispose();
 		}
 		
 		/// <summary>

@@ -47,6 +47,7 @@ namespace CysaZo
 			{
 				MessageBox.Show("Das angeschlossene BG wird nicht unterstützt.");
 				this.Cursor = Cursors.Default;
+				HideInfoPanel();
 				return false;
 			}
 
@@ -67,7 +68,7 @@ namespace CysaZo
 					_sLine = rtfPrint.Lines[6];
 					sBgSn = _sLine.Substring(_sLine.IndexOf(':') + 1, 11).Trim();
 					if (sBgSn.IndexOf('-') > -1)
-						sBgSn = sBgSn.Substring(0, sBgSn.IndexOf('-') - 1).Trim();
+						sBgSn = sBgSn.Substring(0, sBgSn.IndexOf('-')).Trim();
 				}
 			}
 			else
@@ -926,8 +927,9 @@ namespace CysaZo
 				bReturn = true;
 				#endregion
 			}
-			catch (Exception)
+			catch (Exception _EX)
 			{
+				WriteLog(_EX.Message, "CREATEEINSATZPDF");
 			}
 
 			return bReturn;

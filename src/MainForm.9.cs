@@ -833,9 +833,9 @@ namespace CysaZo
             // The header still names _LOGFILE.
             string filename = Path.Combine(aWinEltavArgs[3], "test.txt");
             string strTime = "";
-            if (!Directory.Exists(_LOGPATH))
+            if (!Directory.Exists(aWinEltavArgs[3]))
             {
-                Directory.CreateDirectory(_LOGPATH);
+                Directory.CreateDirectory(aWinEltavArgs[3]);
             }
             string sNow = DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString();
             strTime = string.Format("{0, -12}{1}", what.ToUpper(), msg);
@@ -883,7 +883,7 @@ namespace CysaZo
                 string line = "";
                 // Any line containing "serial;date" counts, e.g. "1234567890;03.03.2025".
                 string checkThis = sn + ";" + sDateToday;
-                var readerB = new StreamReader(sFile);
+                using (var readerB = new StreamReader(sFile))
                 while ((line = readerB.ReadLine()) != null)
                 {
                     if (line.IndexOf(checkThis) > -1)

@@ -250,7 +250,7 @@ namespace CysaZo
                 if (!DateTime.TryParse(datum, out d))
                 {
                     //Datum im Format: jjjj-mm-dd
-                    DateTime.TryParse(split[2] + "-" + split[1] + "-" + split[0], out d);
+                    d = DateTime.Parse(split[2] + "-" + split[1] + "-" + split[0]);
                 }
 
                 int flugKW = cal.GetWeekOfYear(d, dfi.CalendarWeekRule, dfi.FirstDayOfWeek);
