@@ -12,8 +12,9 @@ With --version, --build and --date it first writes version.txt under --dir.
 Port 443 needs root. Point the program's names at this machine with a line in /etc/hosts:
   127.0.0.1 connect.example solroza.example netcheck.example
 The certificate (self-signed for those three names, its key beside it in CERT.key) is made with
-openssl when --cert names no file yet. Mono trusts it once it is in its store: `cert-sync CERT`
-(root). A connection that opens with a TLS handshake is answered over TLS; one sent through a
+openssl when --cert names no file yet. Mono trusts it once it is in its store: cert-sync (root)
+with a bundle of the system's certificates and this one (cert-sync keeps only what it gets).
+A connection that opens with a TLS handshake is answered over TLS; one sent through a
 proxy setting asks with CONNECT and is answered over TLS in the tunnel; a request that names the
 whole address is served like one that names the path only. The program's https probe (a POST)
 gets 501, and the program stays on https.

@@ -9,7 +9,7 @@ namespace CysaZo.Tests
 {
     /// <summary>
     /// The update server (stubs/updateserver.py) on a free port of this machine, its certificate
-    /// in Mono's store (cert-sync, as root); the program's https requests for connect.example
+    /// added to Mono's store (cert-sync, as root); the program's https requests for connect.example
     /// reach it through the proxy setting. The cases write the
     /// served version.txt and share the server, as one program run asks one server again and
     /// again.
@@ -31,7 +31,10 @@ namespace CysaZo.Tests
             // "update server on 127.0.0.1:PORT, ..."
             string line = server.StandardOutput.ReadLine();
             int port = int.Parse(line.Split(':', ',')[1]);
-            Process.Start(new ProcessStartInfo("cert-sync", "--quiet " + Cert) { UseShellExecute = false }).WaitForExit();
+            // cert-sync makes the store hold exactly the bundle it gets: the system's, and this one
+            string bundle = Path.Combine(dir, "bundle.pem");
+            System.IO.File.WriteAllText(bundle, System.IO.File.ReadAllText("/etc/ssl/certs/ca-certificates.crt") + System.IO.File.ReadAllText(Cert));
+            Process.Start(new ProcessStartInfo("cert-sync", "--quiet " + bundle) { UseShellExecute = false }).WaitForExit();
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
         }
 
